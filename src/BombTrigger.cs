@@ -1,0 +1,29 @@
+using UnityEngine;
+
+public class BombTrigger : MonoBehaviour
+{
+	public Bomb BombScript;
+	
+	void OnTriggerEnter(Collider other)
+	{
+		// PlayerZerberst matches no branch below, but it still uses up the trigger.
+		if(other.CompareTag("PlayerZerberst") || other.CompareTag("Player") || other.CompareTag("Fire"))
+		{
+			if(!BombScript.dead)
+			{
+				if(other.CompareTag("Player"))
+				{
+					BombScript.Exlpode();
+				}
+				if (other.CompareTag("Fire"))
+				{
+					other.GetComponent<BulletScript>().SelfDestruct();
+					BombScript.Zerberst();
+				}
+
+				// Removes only this component, so the trigger fires once.
+				Destroy(this);
+			}
+		}
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class FailCollider : MonoBehaviour {
+
+    public GameObject MyCube;
+
+	
+}

@@ -1,0 +1,24 @@
+using UnityEngine;
+
+public class Item_Hide : MonoBehaviour {
+
+	public bool MakeHide = true;
+	
+	/// <summary>
+	/// Items touching this trigger run Hide, or FailHide when MakeHide is false.
+	/// </summary>
+	void OnTriggerEnter(Collider other)
+	{
+		if(other.CompareTag("Item"))
+		{
+			if(MakeHide)
+			{
+				other.GetComponent<ItemPopUp>().StartCoroutine("Hide");
+			}
+			else
+			{
+				other.GetComponent<ItemPopUp>().StartCoroutine("FailHide");
+			}
+		}
+	}
+}
