@@ -424,7 +424,7 @@ public class EndScreenServer : MonoBehaviour {
             {
                 StockLabels[ButtonNumber].text = ItemStock[Slots[ButtonNumber]].ToString();
             }
-            Gems = Gems + Prices[i];
+            Gems = Gems - Prices[i];
             CryptoPlayerPrefs.SetInt("DiamantenAll", Gems);
 
             StartCoroutine("BuyFade", false);
