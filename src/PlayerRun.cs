@@ -54,7 +54,7 @@ public class PlayerRun : MonoBehaviour {
 	public GameObject[] SuitButtons;
 	public GameObject SaugTriggerObject;
 
-	public GameObject HomingRocket, FireBulletObject, CopterObject, EnemyRocket, KugelObject, EBugObject;
+	public GameObject HomingRocket, FireBullet, Copter, EnemyRocket, Kugel, EBug;
 	public Transform RocketSpawn, RocketLookAt, FireSpawn;
 
 	float RunHeight;
@@ -249,6 +249,14 @@ public class PlayerRun : MonoBehaviour {
 	void OnTriggerEnter(Collider other)
 	{
 		if(other.CompareTag("Fail"))
+		{
+			Verreckt();
+		}
+	}
+
+	void OnCollisionEnter(Collision collision)
+	{
+		if(collision.gameObject.CompareTag("Fail"))
 		{
 			Verreckt();
 		}
@@ -558,14 +566,14 @@ public class PlayerRun : MonoBehaviour {
 	{
 		if(GameIsRunning && CurrentAnzugType == ItemPopUp.ItemTypes.FireSuit)
 		{
-			GameObject Bullet = Instantiate(FireBulletObject, FireSpawn.position, FireBulletObject.transform.rotation) as GameObject;
+			GameObject Bullet = Instantiate(FireBullet, FireSpawn.position, FireBullet.transform.rotation) as GameObject;
 			Bullet.GetComponent<FireBullet>().PlayerScript = this;
 		}
 	}
 
 	public void SpawnCopter()
 	{
-		GameObject NewCopter = Instantiate(CopterObject, new Vector3(transform.position.x, 4.2f, transform.position.z), Quaternion.identity) as GameObject;
+		GameObject NewCopter = Instantiate(Copter, new Vector3(transform.position.x, 4.2f, transform.position.z), Quaternion.identity) as GameObject;
 		Copter CopterScript = NewCopter.GetComponent<Copter>();
 		CopterScript.Target = transform;
 		CopterScript.PlayerScript = this;
@@ -589,8 +597,8 @@ public class PlayerRun : MonoBehaviour {
 	{
 		PlayCaution();
 		yield return new WaitForSeconds(1f);
-		GameObject Kugel = Instantiate(KugelObject, new Vector3(0, RunHeight, MyTile.position.z + 6.5f), KugelObject.transform.rotation) as GameObject;
-		Kugel.GetComponent<IndianaJonesKugelScript>().PlayerScript = this;
+		GameObject NewKugel = Instantiate(Kugel, new Vector3(0, RunHeight, MyTile.position.z + 6.5f), Kugel.transform.rotation) as GameObject;
+		NewKugel.GetComponent<IndianaJonesKugelScript>().PlayerScript = this;
 	}
 
 	/// <summary>
@@ -600,7 +608,7 @@ public class PlayerRun : MonoBehaviour {
 	{
 		for(int i = 0; i < 3; i++)
 		{
-			GameObject Bug = Instantiate(EBugObject, MyTile.position + new Vector3(0, 6f, 3f + i * 4f), Quaternion.identity) as GameObject;
+			GameObject Bug = Instantiate(EBug, MyTile.position + new Vector3(0, 6f, 3f + i * 4f), Quaternion.identity) as GameObject;
 			BugE BugScript = Bug.GetComponent<BugE>();
 			BugScript.Rotate = UnityEngine.Random.Range(0, 3);
 			BugScript.Parent = MyTile;

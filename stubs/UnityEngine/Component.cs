@@ -109,7 +109,7 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(string methodName)
         {
-            return StartCoroutine(methodName, null);
+            return Engine.StartCoroutine(this, (IEnumerator)Engine.Call(this, methodName), methodName);
         }
 
         /// <summary>
@@ -117,7 +117,7 @@ namespace UnityEngine
         /// </summary>
         public Coroutine StartCoroutine(string methodName, object value)
         {
-            IEnumerator routine = (IEnumerator)Engine.Call(this, methodName, value);
+            IEnumerator routine = (IEnumerator)Engine.Call(this, methodName, new object[] { value });
             return Engine.StartCoroutine(this, routine, methodName);
         }
 
@@ -144,7 +144,7 @@ namespace UnityEngine
             yield return new WaitForSeconds(time);
             while (true)
             {
-                Engine.Call(this, methodName, null);
+                Engine.Call(this, methodName);
                 yield return new WaitForSeconds(repeatRate);
             }
         }

@@ -103,7 +103,7 @@ namespace UnityEngine
             return GetComponent(Engine.FindType(type));
         }
 
-        public Component GetComponent(Type type)
+        internal Component GetComponent(Type type)
         {
             return components.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.destroyed);
         }

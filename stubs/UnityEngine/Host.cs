@@ -88,6 +88,14 @@ namespace UnityEngine
             return gameObject;
         }
 
+        /// <summary>
+        /// The object's components, for a scene builder that fills unset fields.
+        /// </summary>
+        public static Component[] Components(GameObject gameObject)
+        {
+            return gameObject.components.ToArray();
+        }
+
         public static void ApplicationPause(bool paused)
         {
             Engine.Broadcast("OnApplicationPause", paused);
