@@ -745,6 +745,7 @@ public static class Scene
 		end.Names = new[] { "Fire Suit", "Tank Suit", "Air Suit", "Black Mesa", "Rocket Suit", "Time Suit", "Sandwich", "10000 Crystals", "25000 Crystals", "50000 Crystals", "100000 Crystals" };
 		end.Prices = new[] { 10, 15, 20, 25, 30, 35, 5, 1, 2, 4, 7 };
 		end.Slots = new[] { 0, 1, 2 };
+		end.Android_Url = "market://details?id=com.example.runner";
 		end.ColorNormal = Color.white;
 		end.Green = new Color(0, 1, 0);
 		end.TressorLabelBig_Vector3 = new Vector3(1.5f, 1.5f, 1);
@@ -785,9 +786,10 @@ public static class Scene
 		end.Slot3Objects = slotObjects.Skip(22).ToArray();
 
 		GameObject play = Button("Play", ui, NGUIControlls.ButtonTypes.Play, end, run);
-		walk.PlayButton = Tween<TweenScale>(play);
+		walk.PlayButton = Tween<TweenScale>(Make("PlayPulse", play.transform));
 		walk.PlayButton.to = new Vector3(1.2f, 1.2f, 1);
-		end.MenuScaleTweens = new[] { walk.PlayButton };
+		end.MenuScaleTweens = new[] { Tween<TweenScale>(play) };
+		end.MenuScaleTweens[0].from = Vector3.zero;
 		end.Menu_Buttons = new[] { play };
 		GameObject replay = Button("Replay", ui, NGUIControlls.ButtonTypes.Replay, end, run);
 		menu.ReplayButton = replay;

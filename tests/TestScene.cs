@@ -20,6 +20,17 @@ public static class TestScene
 		get { return GameObject.Find("Player").GetComponent<PlayerRun>(); }
 	}
 
+	/// <summary>
+	/// A copy of the scene's prefab on the track, dz ahead of the player.
+	/// </summary>
+	public static GameObject Place(string prefab, float x, float y, float dz)
+	{
+		GameObject placed = (GameObject)Object.Instantiate(Scene.Prefabs[prefab], Vector3.zero, Quaternion.identity);
+		placed.transform.parent = GameObject.Find("MainTile").transform;
+		placed.transform.localPosition = new Vector3(x, y, Player.transform.position.z + dz);
+		return placed;
+	}
+
 	public static T Find<T>(string name) where T : Component
 	{
 		return GameObject.Find(name).GetComponent<T>();
