@@ -708,6 +708,9 @@ public static class Scene
 		if(GameObject.FindWithTag("Replay") == null)
 		{
 			Make("ReplayOrNot", null, 0, 0, 0, "Replay").AddComponent<ReplayOrNot>();
+		}
+		if(GameObject.Find("BackgroundMusic") == null)
+		{
 			Make("BackgroundMusic").AddComponent<BackgroundMusic>().gameObject.AddComponent<AudioSource>();
 		}
 		Make("InternetCheck").AddComponent<InternetCheck>();
