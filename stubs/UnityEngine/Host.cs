@@ -142,7 +142,7 @@ namespace UnityEngine
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
         static readonly List<KeyValuePair<Object, double>> destroys = new List<KeyValuePair<Object, double>>();
         static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
-        static bool loading, inFrame;
+        static bool loading, inFrame, busy;
         static string pendingLevel;
 
         internal static void Clear()
@@ -151,7 +151,7 @@ namespace UnityEngine
             levels.Clear();
             coroutines.Clear();
             destroys.Clear();
-            loading = inFrame = false;
+            loading = inFrame = busy = false;
             pendingLevel = null;
         }
 
@@ -395,7 +395,7 @@ namespace UnityEngine
             {
                 string level = pendingLevel;
                 pendingLevel = null;
-                DoLoad(level);
+                LoadLevel(level);
             }
         }
 
@@ -457,12 +457,31 @@ namespace UnityEngine
             behaviour.StopAllCoroutines();
         }
 
+        /// <summary>
+        /// Within a frame, or while another level loads, the load waits until that is done.
+        /// </summary>
         internal static void LoadLevel(string name)
         {
-            if (inFrame)
+            if (inFrame || busy)
+            {
                 pendingLevel = name;
-            else
+                return;
+            }
+            busy = true;
+            try
+            {
                 DoLoad(name);
+            }
+            finally
+            {
+                busy = false;
+            }
+            if (pendingLevel != null)
+            {
+                string level = pendingLevel;
+                pendingLevel = null;
+                LoadLevel(level);
+            }
         }
 
         static void DoLoad(string name)
