@@ -114,7 +114,7 @@ public static class Scene
 				{
 					Type type = field.FieldType;
 					object value = field.GetValue(script);
-					if(typeof(Object).IsAssignableFrom(type) && (Object)value == null)
+					if(typeof(Object).IsAssignableFrom(type) && (Object)value == null && !RunTimeLinks.Contains(field.Name))
 					{
 						field.SetValue(script, Placeholder(type, field.Name, t.gameObject));
 					}
@@ -132,6 +132,9 @@ public static class Scene
 			}
 		}
 	}
+
+	// Links the scripts set at run time (a cube's stacked partner); a prefab leaves them empty.
+	static readonly string[] RunTimeLinks = { "TopCube", "BottomCube" };
 
 	static readonly Type[] Blanks = { typeof(UIWidget), typeof(UITweener), typeof(UIProgressBar), typeof(UIButton), typeof(Animation), typeof(Animator), typeof(AudioSource), typeof(AudioListener), typeof(ParticleSystem), typeof(Renderer), typeof(Rigidbody), typeof(Collider) };
 
@@ -631,10 +634,12 @@ public static class Scene
 		run.MyRig = player.AddComponent<Rigidbody>();
 		run.MyRig.useGravity = false;
 		run.MyRig.drag = 5;
-		Animator animator = player.AddComponent<Animator>();
+		// The animated model: the run clip's events (footsteps, FireSync) go to its object.
+		GameObject model = Make("Model", player.transform);
+		Animator animator = model.AddComponent<Animator>();
 		run.Source = player.AddComponent<AudioSource>();
 		run.MainTile = mainTile.transform;
-		WalkSounds walk = player.AddComponent<WalkSounds>();
+		WalkSounds walk = model.AddComponent<WalkSounds>();
 		run.WalkScript = walk;
 		walk.PlayerScript = run;
 		walk.Speaker = run.Source;

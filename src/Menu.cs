@@ -258,7 +258,7 @@ public class Menu : MonoBehaviour {
 				PlayerScript.StartCoroutine("GrowUp");
 				ItemScript.DestroyMe();
 			}
-			if(PlayerScript.isBig)
+			else
 			{
 				
 				ItemScript.StartCoroutine("Hide");

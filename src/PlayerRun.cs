@@ -395,26 +395,33 @@ public class PlayerRun : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Sandwich: big for BigTime seconds, then back to normal.
+	/// Sandwich: the model (WalkSounds' object) is big for BigTime seconds, then back to normal;
+	/// the player's box keeps its size.
 	/// </summary>
 	public IEnumerator GrowUp()
 	{
 		SandwhichComplete = false;
 		isBig = true;
 		WalkScript.isBig = true;
-		transform.localScale = new Vector3(2, 2, 2);
+		WalkScript.transform.localScale = new Vector3(2, 2, 2);
 		yield return new WaitForSeconds(BigTime);
-		transform.localScale = Vector3.one;
+		WalkScript.transform.localScale = Vector3.one;
 		isBig = false;
 		WalkScript.isBig = false;
 		SandwhichComplete = true;
 	}
 
 	/// <summary>
-	/// Wears the suit: its object and its button show, the others hide, and the fuel is full.
+	/// Wears the suit: its object and its button show, the others hide, and the fuel is full. The
+	/// in-game shop's sandwich is no suit: it makes the player big.
 	/// </summary>
 	public void Verwandeln(ItemPopUp.ItemTypes Type)
 	{
+		if(Type == ItemPopUp.ItemTypes.Sandwich)
+		{
+			StartCoroutine("GrowUp");
+			return;
+		}
 		EndAbilities();
 		isVerwandelt = true;
 		CurrentAnzugType = Type;
@@ -441,7 +448,7 @@ public class PlayerRun : MonoBehaviour {
 	public void ResetItems()
 	{
 		StopCoroutine("GrowUp");
-		transform.localScale = Vector3.one;
+		WalkScript.transform.localScale = Vector3.one;
 		isBig = false;
 		WalkScript.isBig = false;
 		SandwhichComplete = true;

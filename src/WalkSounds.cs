@@ -60,8 +60,8 @@ public class WalkSounds : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// footnumber is shared by both clip sets. After switching size, it can be at or past the
-	/// length of the other set, and the index throws.
+	/// footnumber is shared by both clip sets, so it wraps before each step: after a change of size
+	/// it may be past the end of the other set.
 	/// </summary>
 	public void PlayFootStep()
 	{
@@ -69,21 +69,21 @@ public class WalkSounds : MonoBehaviour {
 		{
 			if(isBig)
 			{
-				Speaker.PlayOneShot(BigSounds[footnumber]);
-				footnumber ++;
-				if(footnumber == BigSounds.Length)
+				if(footnumber >= BigSounds.Length)
 				{
 					footnumber = 0;
 				}
+				Speaker.PlayOneShot(BigSounds[footnumber]);
+				footnumber ++;
 			}
 			else
 			{
-				Speaker.PlayOneShot(NormalSounds[footnumber]);
-				footnumber ++;
-				if(footnumber == NormalSounds.Length)
+				if(footnumber >= NormalSounds.Length)
 				{
 					footnumber = 0;
 				}
+				Speaker.PlayOneShot(NormalSounds[footnumber]);
+				footnumber ++;
 			}
 		}
 	}
