@@ -114,7 +114,7 @@ public static class Scene
 				{
 					Type type = field.FieldType;
 					object value = field.GetValue(script);
-					if(typeof(Object).IsAssignableFrom(type) && (Object)value == null)
+					if(typeof(Object).IsAssignableFrom(type) && (Object)value == null && !Unset.Contains(field.Name))
 					{
 						field.SetValue(script, Placeholder(type, field.Name, t.gameObject));
 					}
@@ -132,6 +132,9 @@ public static class Scene
 			}
 		}
 	}
+
+	// Links a scene leaves empty: a cube's stacked partners, set only where Tile stacks two cubes.
+	static readonly string[] Unset = { "TopCube", "BottomCube" };
 
 	static readonly Type[] Blanks = { typeof(UIWidget), typeof(UITweener), typeof(UIProgressBar), typeof(UIButton), typeof(Animation), typeof(Animator), typeof(AudioSource), typeof(AudioListener), typeof(ParticleSystem), typeof(Renderer), typeof(Rigidbody), typeof(Collider) };
 
@@ -236,7 +239,13 @@ public static class Scene
 		Prefab(Bomb());
 		Prefab(FlashTrap());
 		GameObject laser = LaserCube();
-		GameObject trapBox = TrapBox();
+		GameObject realCube = Block("RealCube", "Boden", 0);
+		GameObject trapBox = TrapBox(realCube);
+		AnimationEvents swap = realCube.AddComponent<AnimationEvents>();
+		swap.MyCubeScript = realCube.GetComponent<CubeScript>();
+		swap.MainObject = realCube;
+		swap.TrapBox = trapBox;
+		Prefab(realCube);
 		Prefab(RocketCube());
 		Prefab(PressCube());
 
@@ -271,7 +280,7 @@ public static class Scene
 		Prefab(Projectile());
 		GameObject worker = Make("Worker", null, 0, 1, 0, "Worker");
 		Box(worker, 0.8f, false);
-		Body(worker);
+		Body(worker).isKinematic = false;
 		worker.AddComponent<worker>().HitEffect = Prefabs["HitMob"].transform;
 		Prefab(worker);
 	}
@@ -454,7 +463,7 @@ public static class Scene
 	/// <summary>
 	/// A cube that pops up and shoots at the player coming near.
 	/// </summary>
-	static GameObject TrapBox()
+	static GameObject TrapBox(GameObject realCube)
 	{
 		GameObject box = Block("TrapBox", "Trapbox", 0);
 		TrapBox trap = box.AddComponent<TrapBox>();
@@ -466,6 +475,7 @@ public static class Scene
 		events.TrapBoxScript = trap;
 		events.MyCubeScript = trap.MyCubeScript;
 		events.MainObject = box;
+		events.RealCube = realCube;
 		GameObject start = Make("TriggerTrapBox", box.transform, 0, 0, -6);
 		Box(start, new Vector3(5, 5, 0.5f), true);
 		start.AddComponent<TriggerTrapBox>().TrapBoxScript = trap;
@@ -490,14 +500,15 @@ public static class Scene
 		RocketCube rocket = cube.AddComponent<RocketCube>();
 		rocket.MainTransform = cube.transform;
 		rocket.MainCollider = Box(cube, 1, false);
-		rocket.Colliders = new Collider[] { rocket.MainCollider };
 		rocket.MyAnimations = cube.AddComponent<Animation>();
 		rocket.Source = cube.AddComponent<AudioSource>();
 		rocket.VolumeTween = Tween<TweenVolume>(cube);
 		rocket.Root = Make("Root", cube.transform).transform;
 		rocket.GapTrigger = GapTrigger(cube.transform);
 		rocket.GapTrigger.SetActive(false);
-		rocket.ZerberstTrigger = Make("ZerberstTrigger", cube.transform);
+		rocket.ZerberstTrigger = Make("ZerberstTrigger", cube.transform, 0, 0, 0, "RocketCube");
+		rocket.Colliders = new Collider[] { rocket.MainCollider, Box(rocket.ZerberstTrigger, 1, true) };
+		rocket.ZerberstTrigger.AddComponent<RocketCubeTrigger>().RocketScript = rocket;
 		rocket.ZerberstTrigger.SetActive(false);
 		cube.AddComponent<CubeScript>().RocketScript = rocket;
 		cube.AddComponent<RocketCubeTrigger>().RocketScript = rocket;
@@ -545,6 +556,7 @@ public static class Scene
 		script.MyRig.drag = 30;
 		script.KugelAnim = kugel.AddComponent<Animation>();
 		GameObject boden = Make("Boden2", kugel.transform);
+		boden.transform.rotation = Quaternion.identity;
 		script.Boden2 = boden.transform;
 		script.BaseLineRotation = Tween<TweenRotation>(boden);
 		return kugel;
@@ -555,15 +567,16 @@ public static class Scene
 		GameObject bug = Make("EBug", null, 0, 0, 0, "Fail");
 		BugE script = bug.AddComponent<BugE>();
 		script.MyCollider = Box(bug, 0.8f, false);
+		script.MyCollider.center = new Vector3(0, 0.4f, 0);
 		script.MyRig = bug.AddComponent<Rigidbody>();
 		script.MyRig.drag = 5;
 		script.MyAnimation = bug.AddComponent<Animation>();
 		script.MyAudioSource = bug.AddComponent<AudioSource>();
 		script.Speed = 2;
-		script.RayCastPos = Make("RayCastPos", bug.transform, 0, 0.3f, 0).transform;
+		script.RayCastPos = Make("RayCastPos", bug.transform, 0, 0.1f, 0).transform;
 		script.EbugModel = Make("EbugModel", bug.transform).transform;
 		script.Zerbersttrigger = Make("Zerbersttrigger", bug.transform);
-		GameObject front = Make("EBugTrigger", bug.transform, 0, 0, 0.8f);
+		GameObject front = Make("EBugTrigger", bug.transform, 0, 0.4f, 0.8f);
 		Box(front, 0.6f, true);
 		script.MyTrigger = front.AddComponent<EBugTrigger>();
 		script.MyTrigger.BugScript = script;

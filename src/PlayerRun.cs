@@ -608,7 +608,7 @@ public class PlayerRun : MonoBehaviour {
 	{
 		for(int i = 0; i < 3; i++)
 		{
-			GameObject Bug = Instantiate(EBug, MyTile.position + new Vector3(0, 6f, 3f + i * 4f), Quaternion.identity) as GameObject;
+			GameObject Bug = Instantiate(EBug, MyTile.position + new Vector3(0, 6f, 3.5f + i * 4f), Quaternion.identity) as GameObject;
 			BugE BugScript = Bug.GetComponent<BugE>();
 			BugScript.Rotate = UnityEngine.Random.Range(0, 3);
 			BugScript.Parent = MyTile;
