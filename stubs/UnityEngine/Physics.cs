@@ -254,7 +254,7 @@ namespace UnityEngine
         static bool Slab(float origin, float direction, float min, float max, ref float enter, ref float exit)
         {
             if (Mathf.Abs(direction) < 1e-8f)
-                return origin > min && origin < max;
+                return origin >= min && origin <= max;
             float t1 = (min - origin) / direction, t2 = (max - origin) / direction;
             enter = Math.Max(enter, Math.Min(t1, t2));
             exit = Math.Min(exit, Math.Max(t1, t2));
