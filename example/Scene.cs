@@ -236,6 +236,7 @@ public static class Scene
 		Prefab(Bomb());
 		Prefab(FlashTrap());
 		GameObject laser = LaserCube();
+		Prefab(Projectile());
 		GameObject trapBox = TrapBox();
 		Prefab(RocketCube());
 		Prefab(PressCube());
@@ -268,7 +269,6 @@ public static class Scene
 		Prefab(HomingRocket());
 		Prefab(FireBullet());
 		Prefab(EnemyRocket());
-		Prefab(Projectile());
 		GameObject worker = Make("Worker", null, 0, 1, 0, "Worker");
 		Box(worker, 0.8f, false);
 		Body(worker);
@@ -462,7 +462,9 @@ public static class Scene
 		trap.MySource = box.AddComponent<AudioSource>();
 		trap.SpawnPoint = Make("SpawnPoint", box.transform, 0, 1, -0.6f).transform;
 		trap.SpawnPoint.localRotation = Quaternion.Euler(0, 180, 0);
-		AnimationEvents events = box.AddComponent<AnimationEvents>();
+		trap.TrapBoxAni1 = Make("Half1", box.transform).AddComponent<Animation>();
+		trap.TrapBoxAni2 = Make("Half2", box.transform).AddComponent<Animation>();
+		AnimationEvents events = trap.TrapBoxAni1.gameObject.AddComponent<AnimationEvents>();
 		events.TrapBoxScript = trap;
 		events.MyCubeScript = trap.MyCubeScript;
 		events.MainObject = box;
@@ -471,7 +473,9 @@ public static class Scene
 		start.AddComponent<TriggerTrapBox>().TrapBoxScript = trap;
 		GameObject hide = Make("TrapBoxHide", box.transform, 0, 0, -1);
 		Box(hide, new Vector3(5, 5, 0.5f), true);
-		hide.AddComponent<TrapBoxHide>();
+		TrapBoxHide hideScript = hide.AddComponent<TrapBoxHide>();
+		hideScript.TrapBoxAniHide1 = trap.TrapBoxAni1;
+		hideScript.TrapBoxAniHide2 = trap.TrapBoxAni2;
 		return Prefab(box);
 	}
 

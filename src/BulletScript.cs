@@ -101,7 +101,7 @@ public class BulletScript : MonoBehaviour
         if (other.CompareTag("FlashTrap"))
         {
             other.GetComponent<FlashTrap>().Zerberst();
-            if (GivePoints)
+            if (GivePoints && other.GetComponent<FlashTrap>().Spawned)
             {
                 GameObject.Find("Player").GetComponent<PlayerRun>().AddPlus50();
             }
