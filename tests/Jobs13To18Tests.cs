@@ -1,0 +1,261 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Jobs 13-18: bomb, copter, flash trap, laser cube, trap box and press cube, each placed on the
+/// track as Tile places it (or spawned by the PlayerRun/Tile call), in the example's MainGame.
+/// Clip events are sent as the clip would send them.
+/// </summary>
+public class Jobs13To18Tests
+{
+	static PlayerRun Run()
+	{
+		TestScene.Load();
+		Program.Press("Play");
+		return TestScene.Player;
+	}
+
+	static Tile Tile(int index)
+	{
+		return GameObject.Find("MainTile").transform.GetChild(index + 1).GetComponent<Tile>();
+	}
+
+	/// <summary>
+	/// An item-like hazard half a unit out from the axis on the tile, turned to its side, as Tile.GenItem does.
+	/// </summary>
+	static GameObject Place(string prefab, Tile tile, float x, float y, float z, float zAngle = 0)
+	{
+		GameObject made = (GameObject)Object.Instantiate(Scene.Prefabs[prefab], Vector3.zero, Quaternion.identity);
+		made.transform.parent = tile.transform;
+		made.transform.localPosition = new Vector3(x, y, z);
+		made.transform.localEulerAngles = new Vector3(0, 0, zAngle);
+		return made;
+	}
+
+	/// <summary>
+	/// A cube in place of the tile's floor cube r, as Tile.GenTrapboxes and GenAlternativeBoxes do.
+	/// </summary>
+	static GameObject Slot(string prefab, int r, bool setMainObject)
+	{
+		Tile tile = Tile(0);
+		GameObject made = (GameObject)Object.Instantiate(Scene.Prefabs[prefab], Vector3.zero, tile.MyCubes[r].transform.rotation);
+		made.transform.parent = tile.transform;
+		made.transform.localPosition = tile.MyCubes[r].transform.localPosition;
+		if(setMainObject)
+		{
+			made.GetComponent<CubeScript>().MainObject = tile.transform;
+		}
+		Object.Destroy(tile.MyCubes[r]);
+		tile.MyCubes[r] = made;
+		return made;
+	}
+
+	[Fact]
+	public void BombShownByShowTriggerExplodesOnThePlayerAndBreaksTheFloor()
+	{
+		PlayerRun run = Run();
+		GameObject bomb = Place("Bomb", Tile(0), 0, 0.5f, 8.5f);
+		Host.RunFrames(1);
+		Assert.True(bomb.GetComponent<Bomb>().Model.activeSelf);
+		Host.RunSeconds(1.5f);
+		Assert.False(run.GameIsRunning);
+		Assert.True(Tile(0).MyCubes[8] == null);
+		Assert.NotNull(GameObject.Find("broken_cube(Clone)"));
+		Assert.NotNull(GameObject.Find("GapTrigger(Clone)"));
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void BombBurstByTwoFireBulletsAtOnceGivesItsPointsOnce()
+	{
+		PlayerRun run = Run();
+		Place("Bomb", Tile(0), 0, 0.5f, 10.5f);
+		run.Verwandeln(ItemPopUp.ItemTypes.FireSuit);
+		Host.RunFrames(1);
+		// Two shots that reach it in the same frame.
+		run.FireSync();
+		run.FireSync();
+		Host.RunSeconds(0.5f);
+		Assert.Equal("25", Program.Text("Gems"));
+		Assert.True(run.GameIsRunning);
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void CopterFollowsLosesALifePerContactAndDiesOnTheLast()
+	{
+		PlayerRun run = Run();
+		run.SpawnCopter();
+		Host.RunSeconds(1);
+		Copter copter = TestScene.Find<Copter>("Copter(Clone)");
+		Assert.True(run.CopterAlive);
+		Assert.InRange(run.transform.position.z - copter.transform.position.z, 0, 3);
+		for(int contact = 1; contact <= 4; contact++)
+		{
+			// Its dive comes from a clip (blank here): the test brings it onto the player and back up.
+			copter.transform.position = run.transform.position;
+			Host.RunFrames(1);
+			copter.transform.position = run.transform.position + new Vector3(0, 3.2f, -3);
+			Host.RunFrames(1);
+			if(contact < 4)
+			{
+				Assert.True(copter.Smokes[3 - contact].isPlaying);
+			}
+		}
+		Assert.Equal("25", Program.Text("Gems"));
+		Host.RunSeconds(1.1f);
+		Assert.False(run.CopterAlive);
+		Assert.True(copter == null);
+		Assert.True(run.GameIsRunning);
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void CopterKilledByAFlyingPlayersJumpTriggerGivesNoSecondPointsToALaterBullet()
+	{
+		PlayerRun run = Run();
+		run.SpawnCopter();
+		run.Verwandeln(ItemPopUp.ItemTypes.AirSuit);
+		GameObject.Find("FlyButton").SendMessage("OnPress", true);
+		Host.RunSeconds(0.6f);
+		Transform copter = GameObject.Find("Copter(Clone)").transform;
+		copter.position = run.transform.position + new Vector3(0, 2, 0);
+		Host.RunFrames(1);
+		Assert.Equal("25", Program.Text("Gems"));
+		// A bullet reaching it during its Die clip.
+		Object.Instantiate(Scene.Prefabs["FireBullet"], copter.position, Scene.Prefabs["FireBullet"].transform.rotation);
+		Host.RunFrames(2);
+		Assert.Equal("25", Program.Text("Gems"));
+		Host.RunSeconds(1.1f);
+		Assert.False(run.CopterAlive);
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void FlashTrapFieldOnACubeKillsThePlayer()
+	{
+		PlayerRun run = Run();
+		GameObject trap = Place("FlashTrap", Tile(0), 0, -0.5f, 9.5f, -180);
+		Host.RunFrames(1);
+		Assert.True(trap.GetComponent<FlashTrap>().Spawned);
+		trap.SendMessage("StartIdle");
+		// The field triggers move by blank clips: the test sweeps one over a floor cube ahead and back.
+		Transform field = trap.transform.FindChild("FlashFieldTrigger1");
+		field.position = new Vector3(0, 0, 11.5f);
+		Host.RunFrames(1);
+		field.localPosition = Vector3.zero;
+		Host.RunFrames(1);
+		Assert.NotNull(Tile(0).MyCubes[11].transform.FindChild("flashfield(Clone)"));
+		Assert.NotNull(Tile(0).MyCubes[9].transform.FindChild("flashfield(Clone)"));
+		Host.RunSeconds(2);
+		Assert.False(run.GameIsRunning);
+		Assert.InRange(run.transform.position.z, 8, 9);
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void FlashTrapHitBeforeItSpawnedGivesNothingThenBurstsForPointsAndGoes()
+	{
+		TestScene.Load();
+		Host.Seed(8);
+		Program.Press("Play");
+		PlayerRun run = TestScene.Player;
+		run.Verwandeln(ItemPopUp.ItemTypes.FireSuit);
+		Host.RunSeconds(0.25f);
+		// Beyond ShowTrigger's reach, on the next section (this seed leaves its top lane clear).
+		GameObject trap = Place("FlashTrap", Tile(1), 0, 0.5f, 10.5f);
+		FlashTrap script = trap.GetComponent<FlashTrap>();
+		run.FireSync();
+		Host.RunSeconds(0.7f);
+		Assert.Null(GameObject.Find("FireBullet(Clone)"));
+		Assert.False(script.Spawned);
+		Assert.Equal("0", Program.Text("Gems"));
+		Host.RunSeconds(0.2f);
+		Assert.True(script.Spawned);
+		run.FireSync();
+		Host.RunSeconds(0.6f);
+		Assert.Equal("55", Program.Text("Gems"));
+		Host.RunSeconds(1);
+		Assert.True(trap == null);
+		Assert.True(run.GameIsRunning);
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void LaserSwingsWithTheKeyAndBackThenAFireBulletDropsItAndOpensTheGap()
+	{
+		PlayerRun run = Run();
+		GameObject box = Slot("LaserBox", 10, false);
+		LaserCube laser = box.transform.FindChild("Laser").GetComponent<LaserCube>();
+		Host.RunFrames(1);
+		Host.PressKey(KeyCode.A);
+		Host.RunSeconds(0.25f);
+		Assert.InRange(laser.Root.localEulerAngles.y, 60, 90);
+		Host.RunSeconds(0.5f);
+		Assert.Equal(0, laser.Root.localEulerAngles.y, 1);
+		run.Verwandeln(ItemPopUp.ItemTypes.FireSuit);
+		run.FireSync();
+		Host.RunSeconds(0.5f);
+		Assert.Equal("50", Program.Text("Gems"));
+		Assert.False(laser.Ani1.gameObject.activeSelf);
+		Assert.True(box.transform.position.y < 0);
+		Assert.True(box.transform.FindChild("GapTrigger").gameObject.activeSelf);
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void TrapBoxPopsUpOnceAndItsShotKillsThePlayer()
+	{
+		PlayerRun run = Run();
+		TrapBox trap = Slot("TrapBox", 10, true).GetComponent<TrapBox>();
+		Host.RunSeconds(0.6f);
+		Assert.True(trap.TrapBoxAni1["PopUp"].time > 0);
+		Assert.False(trap.transform.FindChild("TriggerTrapBox").gameObject.activeSelf);
+		trap.TrapBoxAni1.gameObject.SendMessage("Shoot");
+		Host.RunSeconds(1);
+		Assert.False(run.GameIsRunning);
+		Assert.True(run.transform.position.z < 9);
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void TrapBoxMissesAPlayerWhoTurnedAndHidesBeforeIt()
+	{
+		PlayerRun run = Run();
+		TrapBox trap = Slot("TrapBox", 10, true).GetComponent<TrapBox>();
+		Host.RunSeconds(0.6f);
+		Host.PressKey(KeyCode.A);
+		Host.RunSeconds(0.2f);
+		trap.TrapBoxAni1.gameObject.SendMessage("Shoot");
+		Host.RunSeconds(0.8f);
+		Assert.True(trap.TrapBoxAni1["Die"].time > 0);
+		Assert.True(trap.TrapBoxAni2["Die"].time > 0);
+		Assert.True(run.GameIsRunning);
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void PressCubeAttacksAndItsClipEventsFlashShakeAndTakeTheCube()
+	{
+		PlayerRun run = Run();
+		Tile(0).GenPressCubes();
+		Transform tile = Tile(0).transform;
+		PressCube press = tile.GetChild(tile.childCount - 1).GetComponent<PressCube>();
+		Host.RunSeconds(0.1f);
+		Assert.Null(press.transform.parent);
+		Assert.True(press.GapTrigger.activeSelf);
+		GameObject realCube = press.RealCube;
+		Vector3 camera = run.CamTransform.localPosition;
+		press.gameObject.SendMessage("BuildUp");
+		press.gameObject.SendMessage("Impact");
+		Host.RunFrames(1);
+		Assert.True(run.FlashScript.alpha > 0.95f);
+		Assert.NotEqual(camera, run.CamTransform.localPosition);
+		press.gameObject.SendMessage("Switch");
+		Host.RunFrames(1);
+		Assert.True(realCube == null);
+		Host.RunSeconds(1);
+		Assert.False(run.GameIsRunning);
+		Assert.Empty(Host.Errors);
+	}
+}
