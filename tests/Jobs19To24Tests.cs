@@ -379,7 +379,7 @@ public class Jobs19To24Tests
 		TrapBox trap = Take<TrapBox>("TrapBox(Clone)");
 		Assert.True(real == null && trap.transform.parent == null);
 		Assert.Equal(new Vector3(0, 0, 18.5f), trap.transform.position);
-		trap.gameObject.SendMessage("ReplaceWithRealCube");
+		trap.transform.FindChild("Half1").gameObject.SendMessage("ReplaceWithRealCube");
 		Host.RunFrames(1);
 		Transform back = GameObject.Find("RealCube").transform;
 		Assert.True(trap == null);
