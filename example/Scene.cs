@@ -133,8 +133,8 @@ public static class Scene
 		}
 	}
 
-	// Links the scripts set at run time (a cube's stacked partner); a prefab leaves them empty.
-	static readonly string[] RunTimeLinks = { "TopCube", "BottomCube" };
+	// Links the scripts set at run time (a cube's stacked partner and its tile); a prefab leaves them empty.
+	static readonly string[] RunTimeLinks = { "TopCube", "BottomCube", "MainObject" };
 
 	static readonly Type[] Blanks = { typeof(UIWidget), typeof(UITweener), typeof(UIProgressBar), typeof(UIButton), typeof(Animation), typeof(Animator), typeof(AudioSource), typeof(AudioListener), typeof(ParticleSystem), typeof(Renderer), typeof(Rigidbody), typeof(Collider) };
 

@@ -21,18 +21,6 @@ public class Jobs13To18Tests
 	}
 
 	/// <summary>
-	/// An item-like hazard half a unit out from the axis on the tile, turned to its side, as Tile.GenItem does.
-	/// </summary>
-	static GameObject Place(string prefab, Tile tile, float x, float y, float z, float zAngle = 0)
-	{
-		GameObject made = (GameObject)Object.Instantiate(Scene.Prefabs[prefab], Vector3.zero, Quaternion.identity);
-		made.transform.parent = tile.transform;
-		made.transform.localPosition = new Vector3(x, y, z);
-		made.transform.localEulerAngles = new Vector3(0, 0, zAngle);
-		return made;
-	}
-
-	/// <summary>
 	/// A cube in place of the tile's floor cube r, as Tile.GenTrapboxes and GenAlternativeBoxes do.
 	/// </summary>
 	static GameObject Slot(string prefab, int r, bool setMainObject)
@@ -54,7 +42,7 @@ public class Jobs13To18Tests
 	public void BombShownByShowTriggerExplodesOnThePlayerAndBreaksTheFloor()
 	{
 		PlayerRun run = Run();
-		GameObject bomb = Place("Bomb", Tile(0), 0, 0.5f, 8.5f);
+		GameObject bomb = TestScene.Place("Bomb", Tile(0), 0, 0.5f, 8.5f);
 		Host.RunFrames(1);
 		Assert.True(bomb.GetComponent<Bomb>().Model.activeSelf);
 		Host.RunSeconds(1.5f);
@@ -69,7 +57,7 @@ public class Jobs13To18Tests
 	public void BombBurstByTwoFireBulletsAtOnceGivesItsPointsOnce()
 	{
 		PlayerRun run = Run();
-		Place("Bomb", Tile(0), 0, 0.5f, 10.5f);
+		TestScene.Place("Bomb", Tile(0), 0, 0.5f, 10.5f);
 		run.Verwandeln(ItemPopUp.ItemTypes.FireSuit);
 		Host.RunFrames(1);
 		// Two shots that reach it in the same frame.
@@ -135,7 +123,8 @@ public class Jobs13To18Tests
 	public void FlashTrapFieldOnACubeKillsThePlayer()
 	{
 		PlayerRun run = Run();
-		GameObject trap = Place("FlashTrap", Tile(0), 0, -0.5f, 9.5f, -180);
+		GameObject trap = TestScene.Place("FlashTrap", Tile(0), 0, -0.5f, 9.5f);
+		trap.transform.localEulerAngles = new Vector3(0, 0, -180);
 		Host.RunFrames(1);
 		Assert.True(trap.GetComponent<FlashTrap>().Spawned);
 		trap.SendMessage("StartIdle");
@@ -163,7 +152,7 @@ public class Jobs13To18Tests
 		run.Verwandeln(ItemPopUp.ItemTypes.FireSuit);
 		Host.RunSeconds(0.25f);
 		// Beyond ShowTrigger's reach, on the next section (this seed leaves its top lane clear).
-		GameObject trap = Place("FlashTrap", Tile(1), 0, 0.5f, 10.5f);
+		GameObject trap = TestScene.Place("FlashTrap", Tile(1), 0, 0.5f, 10.5f);
 		FlashTrap script = trap.GetComponent<FlashTrap>();
 		run.FireSync();
 		Host.RunSeconds(0.7f);

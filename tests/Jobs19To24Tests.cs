@@ -19,14 +19,6 @@ public class Jobs19To24Tests
 		return tile.GetComponent<Tile>();
 	}
 
-	static GameObject Place(string prefab, Component tile, float x, float y, float z)
-	{
-		GameObject made = (GameObject)Object.Instantiate(Scene.Prefabs[prefab], Vector3.zero, Quaternion.identity);
-		made.transform.parent = tile.transform;
-		made.transform.localPosition = new Vector3(x, y, z);
-		return made;
-	}
-
 	// A trigger box across the track at the tile's local z, as a scene would hold one.
 	static T Trigger<T>(Component tile, float z) where T : Component
 	{
@@ -116,8 +108,8 @@ public class Jobs19To24Tests
 		TestScene.Load();
 		Tile tile = Section();
 		Section();
-		Place("RedItem", tile, 0, 1, 0.5f);
-		Place("Gem", tile, 0, 1, 11.5f).GetComponent<ItemPopUp>().ParasiteSpawn = true;
+		TestScene.Place("RedItem", tile, 0, 1, 0.5f);
+		TestScene.Place("Gem", tile, 0, 1, 11.5f).GetComponent<ItemPopUp>().ParasiteSpawn = true;
 		Program.Press("Play");
 		Assert.True(RunUntil(() => GameObject.Find("Parasite(Clone)") != null, 4));
 		Parasite parasite = Take<Parasite>("Parasite(Clone)");
@@ -138,7 +130,7 @@ public class Jobs19To24Tests
 	public void AParasiteHomesOnTheHeadStealsNeverBelowZeroAndDiesAfterFiftySeconds()
 	{
 		TestScene.Load();
-		Place("Gem", Section(), 0, 1, 3.5f).GetComponent<ItemPopUp>().ParasiteSpawn = true;
+		TestScene.Place("Gem", Section(), 0, 1, 3.5f).GetComponent<ItemPopUp>().ParasiteSpawn = true;
 		Assert.True(RunUntil(() => GameObject.Find("Parasite(Clone)") != null, 2));
 		Parasite parasite = Take<Parasite>("Parasite(Clone)");
 		Transform head = GameObject.FindWithTag("HeadTarget").transform;
@@ -159,7 +151,7 @@ public class Jobs19To24Tests
 	{
 		TestScene.Load();
 		Tile tile = Section();
-		Place("Cube", tile, 0, 1, 7.5f);
+		TestScene.Place("Cube", tile, 0, 1, 7.5f);
 		BugE[] bugs = Bugs(tile);
 		bugs[0].Rotate = 0;
 		bugs[2].Rotate = 2;
@@ -191,7 +183,7 @@ public class Jobs19To24Tests
 		TestScene.Load();
 		Tile tile = Section();
 		Section();
-		Place("MissingCube", tile, 0, 0, 3.5f);
+		TestScene.Place("MissingCube", tile, 0, 0, 3.5f);
 		Object.Destroy(tile.MyCubes[3]);
 		BugE[] bugs = Bugs(tile);
 		Host.RunSeconds(4.5f);
@@ -212,7 +204,7 @@ public class Jobs19To24Tests
 		TestScene.Load();
 		Section();
 		Tile tile = Section();
-		GameObject first = Place("Worker", tile, 0, 1, 2.5f), second = Place("Worker", tile, 0, 1, 1.5f);
+		GameObject first = TestScene.Place("Worker", tile, 0, 1, 2.5f), second = TestScene.Place("Worker", tile, 0, 1, 1.5f);
 		Program.Press("Play");
 		Run.StartCoroutine("SpawnKugel", tile.transform);
 		Assert.True(RunUntil(() => !Run.GameIsRunning, 5));
@@ -280,7 +272,7 @@ public class Jobs19To24Tests
 		TestScene.Load();
 		Tile tile = Section();
 		Section();
-		GameObject spike = Place("spike_cube", tile, 1, 0, 3.5f);
+		GameObject spike = TestScene.Place("spike_cube", tile, 1, 0, 3.5f);
 		AnimationEvents events = spike.transform.FindChild("Stachel").GetComponent<AnimationEvents>();
 		Program.Press("Play");
 		Host.RunSeconds(2);
@@ -349,8 +341,8 @@ public class Jobs19To24Tests
 	{
 		TestScene.Load();
 		Tile tile = Section();
-		CubeScript block = Place("Cube", tile, 0, 1, 5.5f).GetComponent<CubeScript>();
-		GameObject top = Place("Cube", tile, 0, 2, 5.5f);
+		CubeScript block = TestScene.Place("Cube", tile, 0, 1, 5.5f).GetComponent<CubeScript>();
+		GameObject top = TestScene.Place("Cube", tile, 0, 2, 5.5f);
 		block.HasTop = true;
 		block.TopCube = top;
 		top.GetComponent<CubeScript>().BottomCube = block.gameObject;
@@ -371,7 +363,7 @@ public class Jobs19To24Tests
 	{
 		TestScene.Load();
 		Tile tile = Section();
-		GameObject real = Place("RealCube", tile, 0, 0, 5.5f);
+		GameObject real = TestScene.Place("RealCube", tile, 0, 0, 5.5f);
 		real.GetComponent<CubeScript>().MainObject = tile.transform;
 		Object.Destroy(tile.MyCubes[5]);
 		real.SendMessage("ReplaceWithTrapBox");

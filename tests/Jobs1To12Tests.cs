@@ -9,7 +9,7 @@ public class Jobs1To12Tests
 	static void Die()
 	{
 		Program.Press("Play");
-		TestScene.Place("Cube", 0, 1, 3);
+		TestScene.Ahead("Cube", 0, 1, 3);
 		Host.RunSeconds(1);
 		Assert.False(TestScene.Player.GameIsRunning);
 	}
@@ -143,16 +143,16 @@ public class Jobs1To12Tests
 		Application.LoadLevel("MainGame");
 		Host.RunSeconds(1);
 		Program.Press("Play");
-		TestScene.Place("Gem", 0, 1, 2);
-		TestScene.Place("GreenItem", 0, 1, 3);
-		TestScene.Place("BlueItem", 0, 1, 4);
+		TestScene.Ahead("Gem", 0, 1, 2);
+		TestScene.Ahead("GreenItem", 0, 1, 3);
+		TestScene.Ahead("BlueItem", 0, 1, 4);
 		Host.RunSeconds(0.7f);
 		Menu menu = Program.Menu();
 		Assert.Equal("31", Program.Text("Gems"));
 		Assert.Equal("-9 ", Program.Text("MinusTrophy"));
 		Assert.Equal(31f / 40, menu.TrophyProgress.value);
 		Assert.True(TestScene.Player.Plus25.isPlaying);
-		TestScene.Place("RedItem", 0, 1, 1.5f);
+		TestScene.Ahead("RedItem", 0, 1, 1.5f);
 		Host.RunSeconds(0.3f);
 		Assert.Equal("81", Program.Text("Gems"));
 		Assert.False(menu.NewRecordParticle.isPlaying);
@@ -160,8 +160,8 @@ public class Jobs1To12Tests
 		Assert.Equal("0", Program.Text("MinusTrophy"));
 		Assert.True(menu.NewRecordParticle.isPlaying);
 
-		TestScene.Place("Cube", 1, 0, 4);
-		ItemPopUp failed = TestScene.Place("Gem", 1, 0, 4).GetComponent<ItemPopUp>();
+		TestScene.Ahead("Cube", 1, 0, 4);
+		ItemPopUp failed = TestScene.Ahead("Gem", 1, 0, 4).GetComponent<ItemPopUp>();
 		Host.RunFrames(2);
 		Assert.False(failed.Alive);
 		Assert.False(failed.Model.activeSelf);
@@ -175,8 +175,8 @@ public class Jobs1To12Tests
 		TestScene.Load();
 		CryptoPlayerPrefs.SetInt("DiamantenAll", 100);
 		Program.Press("Play");
-		TestScene.Place("Gem", 0, 1, 2);
-		TestScene.Place("Cube", 0, 1, 6);
+		TestScene.Ahead("Gem", 0, 1, 2);
+		TestScene.Ahead("Cube", 0, 1, 6);
 		Host.RunSeconds(1.5f);
 		Assert.False(TestScene.Player.GameIsRunning);
 		Assert.True(Program.Menu().Failed);
@@ -197,7 +197,7 @@ public class Jobs1To12Tests
 	{
 		TestScene.Load();
 		Program.Press("Play");
-		TestScene.Place("GapTrigger", 0, 0, 3);
+		TestScene.Ahead("GapTrigger", 0, 0, 3);
 		Host.RunSeconds(1);
 		Assert.False(TestScene.Player.GameIsRunning);
 		Assert.True(TestScene.Player.transform.position.y < 0.5f);

@@ -26,30 +26,9 @@ public class Jobs6To8Tests
 		Host.RunFrames(2);
 	}
 
-	/// <summary>
-	/// A copy of the prefab on the tile under MainTile that holds z, dz ahead of the player.
-	/// </summary>
-	static GameObject Place(string prefab, float dz, float x = 0, float y = 1)
-	{
-		float z = Player.transform.position.z + dz;
-		Transform track = GameObject.Find("MainTile").transform, tile = null;
-		for(int i = 0; i < track.childCount; i++)
-		{
-			Transform t = track.GetChild(i);
-			if(t.GetComponent<Tile>() != null && t.position.z <= z && (tile == null || t.position.z > tile.position.z))
-			{
-				tile = t;
-			}
-		}
-		GameObject made = (GameObject)Object.Instantiate(Scene.Prefabs[prefab]);
-		made.transform.parent = tile;
-		made.transform.position = new Vector3(x, y, z);
-		return made;
-	}
-
 	static void Wear(string suitItem)
 	{
-		Place(suitItem, 2);
+		TestScene.Ahead(suitItem, 0, 1, 2);
 		Host.RunSeconds(0.5f);
 	}
 
@@ -77,15 +56,15 @@ public class Jobs6To8Tests
 		{
 			Model.SendMessage("PlayFootStep");
 		}
-		GameObject sandwich = Place("Sandwhich", 3);
+		GameObject sandwich = TestScene.Ahead("Sandwhich", 0, 1, 3);
 		Host.RunSeconds(1);
 		Assert.True(sandwich == null);
 		Assert.True(Player.isBig);
 		Assert.Equal(new Vector3(2, 2, 2), Model.transform.localScale);
 		Model.SendMessage("PlayFootStep");
 
-		GameObject suit = Place("AirSuitItem", 3);
-		GameObject second = Place("Sandwhich", 4);
+		GameObject suit = TestScene.Ahead("AirSuitItem", 0, 1, 3);
+		GameObject second = TestScene.Ahead("Sandwhich", 0, 1, 4);
 		Host.RunSeconds(1.5f);
 		Assert.Equal(ItemPopUp.ItemTypes.Normalo, Player.CurrentAnzugType);
 		Assert.False(suit.GetComponent<ItemPopUp>().Alive);
@@ -108,7 +87,7 @@ public class Jobs6To8Tests
 		Hold("FlyButton", true);
 		Host.RunSeconds(1);
 		Assert.Equal(3f, Player.transform.position.y, 2);
-		Place("GapTrigger", 3, 0, 0);
+		TestScene.Ahead("GapTrigger", 0, 0, 3);
 		Host.RunSeconds(1);
 		Assert.True(Player.GameIsRunning);
 
@@ -116,7 +95,7 @@ public class Jobs6To8Tests
 		Assert.False(Player.isFlying);
 		Assert.Equal(1f, Player.transform.position.y, 2);
 		Hold("FlyButton", false);
-		GameObject fillUp = Place("ItemFillUp", 3);
+		GameObject fillUp = TestScene.Ahead("ItemFillUp", 0, 1, 3);
 		fillUp.GetComponent<ItemPopUp>().ItemType = ItemPopUp.ItemTypes.FillUp_Blue;
 		Host.RunSeconds(1);
 		Assert.True(fillUp == null);
@@ -133,7 +112,7 @@ public class Jobs6To8Tests
 		Wear("BlackMesaItem");
 		Hold("BlackMesaButton", true);
 		int gems = Gems;
-		GameObject gem = Place("Gem", 4, 1, 0);
+		GameObject gem = TestScene.Ahead("Gem", 1, 0, 4);
 		Host.RunSeconds(1);
 		Assert.True(gem == null);
 		Assert.True(Gems > gems);
@@ -142,7 +121,7 @@ public class Jobs6To8Tests
 
 		Wear("RocketItem");
 		Assert.Null(GameObject.Find("BlackMesaButton"));
-		GameObject block = Place("Cube", 8, 1, 0);
+		GameObject block = TestScene.Ahead("Cube", 1, 0, 8);
 		Host.RunSeconds(0.3f);
 		Assert.Equal(block.transform, Player.TargetForRocket[0]);
 		Program.Press("RocketFireButton");
@@ -165,7 +144,7 @@ public class Jobs6To8Tests
 	{
 		Run(true);
 		Wear("FireSuitItem");
-		GameObject block = Place("Cube", 5);
+		GameObject block = TestScene.Ahead("Cube", 0, 1, 5);
 		Model.SendMessage("FireSync");
 		Host.RunSeconds(1.5f);
 		Assert.True(block == null);
