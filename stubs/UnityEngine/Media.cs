@@ -15,16 +15,13 @@ namespace UnityEngine
     {
         public float volume = 1;
         public bool mute;
-        public bool isPlaying;
 
         public void Play()
         {
-            isPlaying = true;
         }
 
         public void Stop()
         {
-            isPlaying = false;
         }
 
         public void PlayOneShot(AudioClip clip)

@@ -18,7 +18,6 @@ namespace UnityEngine
     {
         None = 0,
         FreezePositionX = 2,
-        FreezePositionY = 4,
         FreezePositionZ = 8,
         FreezeRotationX = 16,
         FreezeRotationY = 32,
@@ -63,7 +62,6 @@ namespace UnityEngine
                 velocity += force / mass * deltaTime;
                 velocity *= Mathf.Clamp01(1 - drag * deltaTime);
                 if ((constraints & RigidbodyConstraints.FreezePositionX) != 0) velocity.x = 0;
-                if ((constraints & RigidbodyConstraints.FreezePositionY) != 0) velocity.y = 0;
                 if ((constraints & RigidbodyConstraints.FreezePositionZ) != 0) velocity.z = 0;
                 transform.position += velocity * deltaTime;
             }
