@@ -34,12 +34,12 @@ public static class Program
 		Say("After buying: gems " + Text("Tressor") + ", stock " + Text("Stock0"));
 
 		Press("Back");
-		Host.RunSeconds(3);
-		Say("Back in the menu");
+		Host.RunSeconds(5);
+		Say("Back on the end screen: Replay alpha " + Alpha("Replay") + ", ShowShop alpha " + Alpha("ShowShop"));
 		Press("Replay");
 		Host.RunFrames(2);
 		Say("Replay pressed: level " + Application.loadedLevelName + ", running at once: " + GameObject.Find("Player").GetComponent<PlayerRun>().GameIsRunning + ", volume " + AudioListener.volume);
-		Host.RunSeconds(3);
+		Play(3, true);
 		Say("The next run is at " + Menu().Meter + " m");
 	}
 

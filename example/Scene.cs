@@ -133,8 +133,9 @@ public static class Scene
 		}
 	}
 
-	// Links the scripts set at run time (a cube's stacked partner and its tile); a prefab leaves them empty.
-	static readonly string[] RunTimeLinks = { "TopCube", "BottomCube", "MainObject" };
+	// Links the scripts set at run time (a cube's stacked partner and its tile, a shot's or a bug's
+	// section); a prefab leaves them empty.
+	static readonly string[] RunTimeLinks = { "TopCube", "BottomCube", "MainObject", "Parent" };
 
 	static readonly Type[] Blanks = { typeof(UIWidget), typeof(UITweener), typeof(UIProgressBar), typeof(UIButton), typeof(Animation), typeof(Animator), typeof(AudioSource), typeof(AudioListener), typeof(ParticleSystem), typeof(Renderer), typeof(Rigidbody), typeof(Collider) };
 
@@ -255,7 +256,7 @@ public static class Scene
 		tileScript.MyTransform = tile.transform;
 		tileScript.SpawnPoint = Make("SpawnPoint", tile.transform, 0, 0, 13).transform;
 		GameObject genTrigger = Make("GenTrigger", tile.transform, 0, 0, 3);
-		Box(genTrigger, new Vector3(5, 5, 0.5f), true);
+		Box(genTrigger, new Vector3(8, 8, 0.5f), true);
 		tileScript.MyGenTrigger = genTrigger.AddComponent<GenTrigger>();
 		tileScript.MyCubes = new GameObject[13];
 		for(int i = 0; i < 13; i++)
@@ -446,17 +447,10 @@ public static class Scene
 		}
 		laser.Ani1 = beams[0].AddComponent<Animation>();
 		laser.Ani2 = beams[1].AddComponent<Animation>();
-		GameObject hit = Make("LaserHit", box.transform, 0, 1, 0);
-		Box(hit, 1, true);
-		ItemGravityZerberst gravity = hit.AddComponent<ItemGravityZerberst>();
+		ItemGravityZerberst gravity = Breakable(box, box, laser.MyAnimation);
 		gravity.IsLaser = true;
 		gravity.LaserScript = laser;
-		gravity.MainObj = box;
-		gravity.MyAnis = laser.MyAnimation;
-		gravity.DieAni = "Die";
 		gravity.MyAudioSource = laser.MyAudio;
-		gravity.GapTrigger = GapTrigger(box.transform);
-		gravity.GapTrigger.SetActive(false);
 		return Prefab(box);
 	}
 
@@ -471,8 +465,10 @@ public static class Scene
 		trap.MySource = box.AddComponent<AudioSource>();
 		trap.SpawnPoint = Make("SpawnPoint", box.transform, 0, 1, -0.6f).transform;
 		trap.SpawnPoint.localRotation = Quaternion.Euler(0, 180, 0);
-		trap.TrapBoxAni1 = Make("Half1", box.transform).AddComponent<Animation>();
-		trap.TrapBoxAni2 = Make("Half2", box.transform).AddComponent<Animation>();
+		// The bob that pops up, shoots and drops when hit; the box's gap stays on the track.
+		Transform bob = Make("Bob", box.transform).transform;
+		trap.TrapBoxAni1 = Make("Half1", bob).AddComponent<Animation>();
+		trap.TrapBoxAni2 = Make("Half2", bob).AddComponent<Animation>();
 		AnimationEvents events = trap.TrapBoxAni1.gameObject.AddComponent<AnimationEvents>();
 		events.TrapBoxScript = trap;
 		events.MyCubeScript = trap.MyCubeScript;
@@ -486,7 +482,27 @@ public static class Scene
 		TrapBoxHide hideScript = hide.AddComponent<TrapBoxHide>();
 		hideScript.TrapBoxAniHide1 = trap.TrapBoxAni1;
 		hideScript.TrapBoxAniHide2 = trap.TrapBoxAni2;
+		ItemGravityZerberst gravity = Breakable(box, bob.gameObject, trap.TrapBoxAni1);
+		gravity.IsRodelBob = true;
+		gravity.RodelBobScript = trap;
+		gravity.AnimationEventsMe = events;
 		return Prefab(box);
+	}
+
+	/// <summary>
+	/// The hit box on top of a box: a shot breaks it, the falling part drops and the box's gap opens.
+	/// </summary>
+	static ItemGravityZerberst Breakable(GameObject box, GameObject falling, Animation clips)
+	{
+		GameObject hit = Make("Hit", falling.transform, 0, 1, 0);
+		Box(hit, 1, true);
+		ItemGravityZerberst gravity = hit.AddComponent<ItemGravityZerberst>();
+		gravity.MainObj = falling;
+		gravity.MyAnis = clips;
+		gravity.DieAni = "Die";
+		gravity.GapTrigger = GapTrigger(box.transform);
+		gravity.GapTrigger.SetActive(false);
+		return gravity;
 	}
 
 	static GameObject Projectile()
@@ -508,7 +524,10 @@ public static class Scene
 		rocket.Source = cube.AddComponent<AudioSource>();
 		rocket.VolumeTween = Tween<TweenVolume>(cube);
 		rocket.Root = Make("Root", cube.transform).transform;
+		// Tall along its local z and turned 90 on X under the cube: upright in both of its poses.
 		rocket.GapTrigger = GapTrigger(cube.transform);
+		rocket.GapTrigger.transform.localRotation = Quaternion.Euler(90, 0, 0);
+		rocket.GapTrigger.GetComponent<BoxCollider>().size = new Vector3(0.8f, 0.8f, 2.2f);
 		rocket.GapTrigger.SetActive(false);
 		rocket.ZerberstTrigger = Make("ZerberstTrigger", cube.transform, 0, 0, 0, "RocketCube");
 		rocket.Colliders = new Collider[] { rocket.MainCollider, Box(rocket.ZerberstTrigger, 1, true) };
@@ -573,7 +592,6 @@ public static class Scene
 		script.MyCollider = Box(bug, 0.8f, false);
 		script.MyCollider.center = new Vector3(0, 0.4f, 0);
 		script.MyRig = bug.AddComponent<Rigidbody>();
-		script.MyRig.drag = 5;
 		script.MyAnimation = bug.AddComponent<Animation>();
 		script.MyAudioSource = bug.AddComponent<AudioSource>();
 		script.Speed = 2;
@@ -624,6 +642,15 @@ public static class Scene
 		GameObject rocket = Make("EnemyRocket");
 		Rocket script = rocket.AddComponent<Rocket>();
 		script.Ani = rocket.AddComponent<Animation>();
+		// The part its BulletFly clip carries to what it hits.
+		GameObject bullet = Make("Bullet", rocket.transform);
+		Box(bullet, 0.3f, true);
+		Body(bullet);
+		BulletScript hits = bullet.AddComponent<BulletScript>();
+		hits.isBullet = hits.isRocket = true;
+		hits.RocketScript = script;
+		script.HitPos = bullet.transform;
+		script.BulletFlyAni = bullet.AddComponent<Animation>();
 		Make("PlayParticleEffect", rocket.transform).AddComponent<PlayParticleEffect>().RocketScript = script;
 		return rocket;
 	}

@@ -235,13 +235,12 @@ public class BulletScript : MonoBehaviour
                     RocketScript.StartCoroutine("Die");
                     Destroy(collider);
                 }
-                // For non-Zerberster projectiles the piece goes under Parent with the block's
-                // local position. That lines up only if Parent shares the block's parent space.
-                // Zerberster pieces use the world position.
+                // For non-Zerberster projectiles the piece goes under Parent. Either way it takes
+                // the block's world position.
                 if (!isZerberster)
                 {
                     BrokenBoden.transform.parent = Parent;
-                    BrokenBoden.transform.localPosition = other.transform.localPosition;
+                    BrokenBoden.transform.position = other.transform.position;
                 }
                 else
                 {

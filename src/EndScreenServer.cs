@@ -407,10 +407,15 @@ public class EndScreenServer : MonoBehaviour {
             }
         }
         RefreshStock();
+        AudioClip Sound = BuySound;
 
         if (i <= 10 && i >= 7)
         {
 
+        }
+        else if (Gems < Prices[i])
+        {
+            Sound = BuyFailSound;
         }
         else
         {
@@ -431,7 +436,7 @@ public class EndScreenServer : MonoBehaviour {
 
             print("Bought: " + Names[i].ToString());
         }
-        CamSource.PlayOneShot(BuySound);
+        CamSource.PlayOneShot(Sound);
         CheckColor();
     }
 

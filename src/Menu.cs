@@ -106,9 +106,9 @@ public class Menu : MonoBehaviour {
 	
 	public void RefreshHighScoreNote()
 	{
-		// Float division. 30 gems against 120 gives 0.25. With a stored score of 0 the result is
-		// infinity, or NaN when Gamas is also 0.
-		TrophyProgress.value = (float)Gamas / OldHighScore;
+		// Float division. 30 gems against 120 gives 0.25. With no stored score the bar is empty
+		// until the first gem makes the record, then full.
+		TrophyProgress.value = OldHighScore != 0 ? (float)Gamas / OldHighScore : Mathf.Clamp01(Gamas);
 		
 		
 		if(!HighScoreNoteShowed)

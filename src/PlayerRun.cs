@@ -108,11 +108,15 @@ public class PlayerRun : MonoBehaviour {
 		}
 	}
 
+	/// <summary>
+	/// After Back from the shop: the end screen that ShowShop faded out shows again.
+	/// </summary>
 	public IEnumerator ShowMenuItems()
 	{
-		EndScreenScript.MenuScaleTweens[0].PlayForward();
-		yield return new WaitForSeconds(0.5f);
-		StartCoroutine("PlayButton_Cycle");
+		EndScreenScript.EndScreen_AplhaTween.PlayForward();
+		EndScreenScript.ShopButton_AplhaTween.PlayForward();
+		EndScreenScript.RankButton_AplhaTween.PlayForward();
+		yield break;
 	}
 
 	public void StartGame()

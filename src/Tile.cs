@@ -191,7 +191,7 @@ public class Tile : MonoBehaviour
 	{
 		
 		// Retries by recursion until it draws a free index. If every index is taken, this never
-		// ends and the stack overflows. The replaced slot is not recorded as taken.
+		// ends and the stack overflows.
 		int r = UnityEngine.Random.Range (0, MyCubes.Length);
 		if (!TakenSlotsInt.Contains (r)) {
 			Transform TrapCube;
@@ -200,8 +200,10 @@ public class Tile : MonoBehaviour
 			TrapCube.parent = transform;
 
 			TrapCube.localPosition = MyCubes [r].transform.localPosition;
+			TrapCube.GetComponent<CubeScript> ().MainObject = transform;
 			Destroy (MyCubes [r]);
 			MyCubes [r] = TrapCube.gameObject;
+			TakenSlotsInt.Add (r);
 		
 		} else {
 			GenAlternativeBoxes ();
@@ -345,8 +347,8 @@ public class Tile : MonoBehaviour
 		GenPos2.z = .5f + UnityEngine.Random.Range (0, 12);
 
 		if (!TakenSlots.Contains (GenPos2)) {
-			// Normal items spawn only when no special flag is set. Each flag is cleared after one
-			// use, so every special item appears at most once per segment.
+			// Normal items spawn only when no special flag is set. A call makes one special item
+			// and clears its flag; the other flags wait for the following calls.
 			if (!SpawnSandwhich && !SpawnBomb && !SpawnGreenItem && !GenSuit && !SpawnRedItem && !SpawnBlueItem && !SpawnFlashTrap && !SpawnFillUp) {
 
 				NewItem = Instantiate (Items [UnityEngine.Random.Range(0,Items.Length)], GenPos2, Quaternion.identity) as GameObject; // Normal Items
@@ -369,11 +371,11 @@ public class Tile : MonoBehaviour
 			}
 
 
-			if (GenSuit) {
+			else if (GenSuit) {
 				NewItem = Instantiate (Suits [UnityEngine.Random.Range(0,Suits.Length)], GenPos2, Quaternion.identity) as GameObject;
 				GenSuit = false;
 			}
-			if (SpawnFillUp) {
+			else if (SpawnFillUp) {
 				NewItem = Instantiate (ItemFillUp, GenPos2, Quaternion.identity) as GameObject; // FillUP
 				ItemPopUp Script = NewItem.GetComponent<ItemPopUp>();
 				Script.ItemType = FillUpType;
@@ -382,23 +384,23 @@ public class Tile : MonoBehaviour
 				SpawnFillUp = false;
 			}
 
-			if (SpawnGreenItem) {
+			else if (SpawnGreenItem) {
 				
 				NewItem = Instantiate (GreenItem, GenPos2, Quaternion.identity) as GameObject;
 
 				SpawnGreenItem = false;
 			}
-			if (SpawnBlueItem) {
+			else if (SpawnBlueItem) {
 				NewItem = Instantiate (BlueItem, GenPos2, Quaternion.identity) as GameObject;
 
 				SpawnBlueItem = false;
 			}
-			if (SpawnRedItem) {
+			else if (SpawnRedItem) {
 				NewItem = Instantiate (RedItem, GenPos2, Quaternion.identity) as GameObject;
 
 				SpawnRedItem = false;
 			}
-			if (SpawnFlashTrap) {
+			else if (SpawnFlashTrap) {
 				print ("BombSpawnComfirmed");
 
 				// Shift drops to 0.5, which places the trap halfway toward the centre on the same
@@ -432,7 +434,7 @@ public class Tile : MonoBehaviour
 			}
 		
 
-			if (SpawnBomb) {
+			else if (SpawnBomb) {
 				print ("BombSpawnComfirmed");
 
 				if (SpawnBomb) {
@@ -462,7 +464,7 @@ public class Tile : MonoBehaviour
 				SpawnBomb = false;
 			}
 
-			if (SpawnSandwhich) {
+			else if (SpawnSandwhich) {
 
 				NewItem = Instantiate (Sandwhich, GenPos2, Quaternion.identity) as GameObject;
 
@@ -490,10 +492,7 @@ public class Tile : MonoBehaviour
 			NewItem.transform.localPosition = GenPos2;
 			NewItem.transform.localEulerAngles = new Vector3 (0, 0, ZAngle);
 		
-			// Always true here, because every flag was cleared above.
-			if (!SpawnSandwhich) {
-				TakenSlots.Add (GenPos2);
-			}
+			TakenSlots.Add (GenPos2);
 
 
 

@@ -23,16 +23,13 @@ public class Jobs13To18Tests
 	/// <summary>
 	/// A cube in place of the tile's floor cube r, as Tile.GenTrapboxes and GenAlternativeBoxes do.
 	/// </summary>
-	static GameObject Slot(string prefab, int r, bool setMainObject)
+	static GameObject Slot(string prefab, int r, int index = 0)
 	{
-		Tile tile = Tile(0);
+		Tile tile = Tile(index);
 		GameObject made = (GameObject)Object.Instantiate(Scene.Prefabs[prefab], Vector3.zero, tile.MyCubes[r].transform.rotation);
 		made.transform.parent = tile.transform;
 		made.transform.localPosition = tile.MyCubes[r].transform.localPosition;
-		if(setMainObject)
-		{
-			made.GetComponent<CubeScript>().MainObject = tile.transform;
-		}
+		made.GetComponent<CubeScript>().MainObject = tile.transform;
 		Object.Destroy(tile.MyCubes[r]);
 		tile.MyCubes[r] = made;
 		return made;
@@ -174,7 +171,7 @@ public class Jobs13To18Tests
 	public void LaserSwingsWithTheKeyAndBackThenAFireBulletDropsItAndOpensTheGap()
 	{
 		PlayerRun run = Run();
-		GameObject box = Slot("LaserBox", 10, false);
+		GameObject box = Slot("LaserBox", 10);
 		LaserCube laser = box.transform.FindChild("Laser").GetComponent<LaserCube>();
 		Host.RunFrames(1);
 		Host.PressKey(KeyCode.A);
@@ -189,6 +186,13 @@ public class Jobs13To18Tests
 		Assert.False(laser.Ani1.gameObject.activeSelf);
 		Assert.True(box.transform.position.y < 0);
 		Assert.True(box.transform.FindChild("GapTrigger").gameObject.activeSelf);
+
+		Tile(1).GenAlternativeBoxes();
+		GameObject shown = System.Array.Find(Tile(1).MyCubes, c => c.name == "LaserBox(Clone)");
+		Host.RunFrames(1);
+		Assert.Null(shown.transform.parent);
+		shown.transform.FindChild("Laser").gameObject.SendMessage("Normal");
+		Assert.Same(Tile(1).transform, shown.transform.parent);
 		Assert.Empty(Host.Errors);
 	}
 
@@ -196,7 +200,7 @@ public class Jobs13To18Tests
 	public void TrapBoxPopsUpOnceAndItsShotKillsThePlayer()
 	{
 		PlayerRun run = Run();
-		TrapBox trap = Slot("TrapBox", 10, true).GetComponent<TrapBox>();
+		TrapBox trap = Slot("TrapBox", 10).GetComponent<TrapBox>();
 		Host.RunSeconds(0.6f);
 		Assert.True(trap.TrapBoxAni1["PopUp"].time > 0);
 		Assert.False(trap.transform.FindChild("TriggerTrapBox").gameObject.activeSelf);
@@ -204,6 +208,24 @@ public class Jobs13To18Tests
 		Host.RunSeconds(1);
 		Assert.False(run.GameIsRunning);
 		Assert.True(run.transform.position.z < 9);
+
+		// A shot from the next section breaks a block on this one where it stands; a fire bullet breaks the box.
+		TestScene.Place("Cube", Tile(0), 0, 1, 12.5f);
+		trap = Slot("TrapBox", 0, 1).GetComponent<TrapBox>();
+		trap.StartTrap();
+		trap.TrapBoxAni1.gameObject.SendMessage("Shoot");
+		Host.RunFrames(3);
+		Assert.Equal(new Vector3(0, 1, 12.5f), GameObject.Find("broken_cube(Clone)").transform.position);
+		int gems = int.Parse(Program.Text("Gems"));
+		Object.Instantiate(Scene.Prefabs["FireBullet"], trap.transform.position + Vector3.up, Scene.Prefabs["FireBullet"].transform.rotation);
+		Host.RunSeconds(1);
+		Assert.Equal((gems + 50).ToString(), Program.Text("Gems"));
+		Assert.True(trap.TrapBoxAni1.transform.position.y < -1);
+		Assert.True(trap.transform.FindChild("GapTrigger").gameObject.activeSelf);
+		Assert.Equal(new Vector3(0, 0, 13.5f), trap.transform.position);
+		trap.TrapBoxAni1.gameObject.SendMessage("ReplaceWithRealCube");
+		Host.RunFrames(1);
+		Assert.Null(GameObject.Find("RealCube"));
 		Assert.Empty(Host.Errors);
 	}
 
@@ -211,7 +233,7 @@ public class Jobs13To18Tests
 	public void TrapBoxMissesAPlayerWhoTurnedAndHidesBeforeIt()
 	{
 		PlayerRun run = Run();
-		TrapBox trap = Slot("TrapBox", 10, true).GetComponent<TrapBox>();
+		TrapBox trap = Slot("TrapBox", 10).GetComponent<TrapBox>();
 		Host.RunSeconds(0.6f);
 		Host.PressKey(KeyCode.A);
 		Host.RunSeconds(0.2f);

@@ -67,6 +67,26 @@ public class Jobs19To24Tests
 		return rocket;
 	}
 
+	// A walking player put just before that place runs into its gap and falls.
+	static void WalkInto(Vector3 place)
+	{
+		Program.Press("Play");
+		Run.transform.position = new Vector3(0, 1, place.z - 1.5f);
+		Host.RunSeconds(0.5f);
+		Assert.False(Run.GameIsRunning);
+		Assert.True(Run.transform.position.y < 0.9f);
+	}
+
+	// An enemy rocket whose flight has brought its hitting part to the place given.
+	static Rocket Fly(Func<Vector3> place)
+	{
+		Rocket rocket = ((GameObject)Object.Instantiate(Scene.Prefabs["EnemyRocket"], Vector3.zero, Quaternion.identity)).GetComponent<Rocket>();
+		Host.RunFrames(1);
+		rocket.HitPos.position = place();
+		Host.RunFrames(1);
+		return rocket;
+	}
+
 	[Fact]
 	public void RocketCubesOpenInTurnLowerTheSkyLimitAndBurstOnce()
 	{
@@ -91,6 +111,7 @@ public class Jobs19To24Tests
 		Host.RunFrames(15);
 		Assert.True(cubes[2].transform.position.y < -0.1f);
 		Assert.True(cubes[2].GapTrigger.activeSelf && cubes[2].GapTrigger.transform.parent == null);
+		WalkInto(cubes[2].GapTrigger.transform.position);
 		Host.RunSeconds(0.5f);
 		float flash = Run.FlashScript.alpha;
 		cubes[2].ZerberstTrigger.SendMessage("ZerberstRocketCube");
@@ -99,6 +120,13 @@ public class Jobs19To24Tests
 		Host.RunSeconds(4);
 		Assert.Equal(6, sky.YPos);
 		Assert.True(cubes.All(c => c == null));
+
+		// The hole of a cube that was not burst catches a walking player too.
+		TestScene.Load();
+		tile = Section();
+		tile.GenRocketCubes();
+		Host.RunSeconds(0.6f);
+		WalkInto(tile.transform.position + new Vector3(0, 0, 12.5f));
 		Assert.Empty(Host.Errors);
 	}
 
@@ -155,12 +183,15 @@ public class Jobs19To24Tests
 		BugE[] bugs = Bugs(tile);
 		bugs[0].Rotate = 0;
 		bugs[2].Rotate = 2;
-		Host.RunSeconds(4.5f);
+		Host.RunSeconds(1.3f);
+		Assert.Equal(new[] { 0.5, 1.5, 0.5 }, bugs.Select(b => Math.Round(b.transform.position.y, 2)));
+		Host.RunSeconds(1.2f);
 		Assert.True(bugs.All(b => b.Aufgekommen && b.Started));
 		Assert.True(bugs[1].IsOben && !bugs[0].IsOben && !bugs[2].IsOben);
 		float z = bugs[0].transform.position.z;
 		Assert.True(RunUntil(() => bugs[2].MyAnimation["MoveOver"].time > 0, 2));
 		Assert.True(bugs[0].transform.position.z < z - 1);
+		Assert.Equal(0.5, bugs[0].transform.position.y, 2);
 
 		Program.Swipe(true);
 		Assert.True(bugs[2].isDead);
@@ -263,6 +294,21 @@ public class Jobs19To24Tests
 		Assert.Null(GameObject.Find("Explosion(Clone)"));
 		Host.RunSeconds(0.6f);
 		Assert.True(rocket == null);
+
+		// A block in its flight breaks where it stands and the rocket dies; the tank bursts one for 25; the player it reaches dies.
+		GameObject block = TestScene.Ahead("Cube", 0, 1, 6);
+		Vector3 place = block.transform.position;
+		rocket = Fly(() => place);
+		Assert.True(block == null);
+		Assert.Equal(place, GameObject.Find("broken_cube(Clone)").transform.position);
+		Assert.True(rocket.Ani["Die"].time > 0);
+		Run.Verwandeln(ItemPopUp.ItemTypes.TankSuit);
+		rocket = Fly(() => Run.transform.position + new Vector3(0, 0, 0.9f));
+		Assert.Equal("25", Program.Text("Gems"));
+		Assert.True(rocket.Ani["Die"].time > 0 && Run.GameIsRunning);
+		Run.ResetItems();
+		Fly(() => Run.transform.position);
+		Assert.False(Run.GameIsRunning);
 		Assert.Empty(Host.Errors);
 	}
 
@@ -371,7 +417,7 @@ public class Jobs19To24Tests
 		TrapBox trap = Take<TrapBox>("TrapBox(Clone)");
 		Assert.True(real == null && trap.transform.parent == null);
 		Assert.Equal(new Vector3(0, 0, 18.5f), trap.transform.position);
-		trap.transform.FindChild("Half1").gameObject.SendMessage("ReplaceWithRealCube");
+		trap.TrapBoxAni1.gameObject.SendMessage("ReplaceWithRealCube");
 		Host.RunFrames(1);
 		Transform back = GameObject.Find("RealCube").transform;
 		Assert.True(trap == null);

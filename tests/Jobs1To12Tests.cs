@@ -88,6 +88,33 @@ public class Jobs1To12Tests
 		Assert.True(tiles[0].MyCubes[0] == null);
 		float z = TestScene.Player.transform.position.z;
 		Assert.Contains(tiles.SelectMany(t => t.MyCubes), c => c != null && c.transform.position.z > z + 3 && c.GetComponent<CubeScript>().Model.activeSelf);
+
+		// Each special item Generator rolls stands on its own section; an event section keeps its laser box.
+		string[] specials = { "GreenItem(Clone)", "BlueItem(Clone)", "RedItem(Clone)" };
+		Tile[] added = new Tile[9];
+		bool[][] rolled = new bool[9][];
+		Host.Seed(1);
+		for(int k = 0; k < 9; k++)
+		{
+			generator.SpawnAbschnitte();
+			added[k] = generator.LastPoint.parent.GetComponent<Tile>();
+			rolled[k] = new[] { added[k].SpawnGreenItem, added[k].SpawnBlueItem, added[k].SpawnRedItem };
+		}
+		Host.RunFrames(1);
+		Assert.Contains(rolled, r => r.Count(f => f) > 1);
+		for(int k = 0; k < 9; k++)
+		{
+			Transform[] children = Enumerable.Range(0, added[k].transform.childCount).Select(i => added[k].transform.GetChild(i)).ToArray();
+			Assert.Equal(rolled[k], specials.Select(name => children.Count(c => c.name == name) == 1));
+			Assert.Equal(GameObject.Find("MainTile").transform, added[k].transform.parent);
+			GameObject laser = added[k].MyCubes.SingleOrDefault(c => c != null && c.name == "LaserBox(Clone)");
+			Assert.Equal(added[k].GenerateEvents, laser != null);
+			if(laser != null)
+			{
+				Assert.Same(added[k].transform, laser.GetComponent<CubeScript>().MainObject);
+				Assert.Contains(Array.IndexOf(added[k].MyCubes, laser), added[k].TakenSlotsInt);
+			}
+		}
 	}
 
 	[Fact]
@@ -139,6 +166,11 @@ public class Jobs1To12Tests
 	public void ItemsAddTheirGemsFillTheTrophyShowTheRecordAndFailOnAFail()
 	{
 		TestScene.Load();
+		Program.Press("Play");
+		Assert.Equal(0, Program.Menu().TrophyProgress.value);
+		TestScene.Ahead("Gem", 0, 1, 2);
+		Host.RunSeconds(0.5f);
+		Assert.Equal(1, Program.Menu().TrophyProgress.value);
 		CryptoPlayerPrefs.SetInt("DiamantenHighScore", 40);
 		Application.LoadLevel("MainGame");
 		Host.RunSeconds(1);
@@ -233,6 +265,9 @@ public class Jobs1To12Tests
 		Assert.Equal("10", Program.Text("Price0"));
 		GameObject.Find("Buy0").SendMessage("OnHover", true);
 		Assert.Equal(new[] { Color.white, Color.red, Color.red }, shop.ButtonScripts.Select(b => b.hover));
+		Program.Press("Buy1");
+		Assert.Equal(12, CryptoPlayerPrefs.GetInt("DiamantenAll"));
+		Assert.Equal(new int[7], CryptoPlayerPrefsX.GetIntArray("StockItems"));
 
 		Host.PressKey(KeyCode.A);
 		Host.RunSeconds(2);
@@ -257,13 +292,19 @@ public class Jobs1To12Tests
 		Assert.Equal(7, CryptoPlayerPrefs.GetInt("DiamantenAll"));
 		Assert.Equal("7", Program.Text("Tressor"));
 		Assert.Equal(new[] { 0, 0, 0, 0, 0, 0, 1 }, CryptoPlayerPrefsX.GetIntArray("StockItems"));
+		GameObject.Find("IABAndroidManager").GetComponent<IABAndroidManager>().purchaseSucceeded("android.test.purchased");
+		Host.RunSeconds(1);
+		Assert.Equal(10007, CryptoPlayerPrefs.GetInt("DiamantenAll"));
 
 		Program.Press("Back");
-		Host.RunSeconds(4);
+		Host.RunSeconds(5);
 		Assert.False(shop.ShopIsShowing);
 		Assert.Equal(0, Alpha("ShopWindow"));
-		Assert.Equal(Vector3.one, GameObject.Find("Play").transform.localScale);
+		Assert.Equal(new[] { 1f, 1f, 1f }, new[] { "Replay", "ShowShop", "ShowRank" }.Select(Alpha));
 		Assert.Empty(Host.Errors);
+		Program.Press("Replay");
+		Host.RunFrames(1);
+		Assert.True(TestScene.Player.GameIsRunning);
 	}
 
 	[Fact]

@@ -88,10 +88,12 @@ public class Jobs6To8Tests
 		Host.RunSeconds(1);
 		Assert.Equal(3f, Player.transform.position.y, 2);
 		TestScene.Ahead("GapTrigger", 0, 0, 3);
+		int sections = Camera.main.GetComponent<Generator>().SpawnedTiles;
 		Host.RunSeconds(1);
 		Assert.True(Player.GameIsRunning);
 
 		Host.RunSeconds(4);
+		Assert.Equal(sections + 2, Camera.main.GetComponent<Generator>().SpawnedTiles);
 		Assert.False(Player.isFlying);
 		Assert.Equal(1f, Player.transform.position.y, 2);
 		Hold("FlyButton", false);
@@ -145,9 +147,11 @@ public class Jobs6To8Tests
 		Run(true);
 		Wear("FireSuitItem");
 		GameObject block = TestScene.Ahead("Cube", 0, 1, 5);
+		Vector3 place = block.transform.position;
 		Model.SendMessage("FireSync");
 		Host.RunSeconds(1.5f);
 		Assert.True(block == null);
+		Assert.Equal(place, GameObject.Find("broken_cube(Clone)").transform.position);
 		Assert.True(Player.GameIsRunning);
 
 		Wear("TankSuitItem");

@@ -1,6 +1,7 @@
 // Plain stand-in for the Unity engine (namespace UnityEngine): plain physics. Rigidbodies move by
 // velocity, forces, gravity and drag; box colliders report overlaps as trigger and collision
-// messages; rays hit boxes. There is no collision response. Not Unity's code.
+// messages; rays hit boxes. The one collision response: a falling box that stands wholly over a
+// solid box stops on its top. Not Unity's code.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -35,6 +36,7 @@ namespace UnityEngine
         public float mass = 1;
         public bool freezeRotation;
         public RigidbodyConstraints constraints;
+        internal Collider resting;
         Vector3 force;
 
         public void AddForce(Vector3 force)
@@ -64,6 +66,8 @@ namespace UnityEngine
                 if ((constraints & RigidbodyConstraints.FreezePositionX) != 0) velocity.x = 0;
                 if ((constraints & RigidbodyConstraints.FreezePositionZ) != 0) velocity.z = 0;
                 transform.position += velocity * deltaTime;
+                if (velocity.y < 0)
+                    Physics.Land(this, -velocity.y * deltaTime);
             }
             force = Vector3.zero;
         }
@@ -215,6 +219,43 @@ namespace UnityEngine
                 }
             }
             touching = now;
+        }
+
+        /// <summary>
+        /// A body whose solid box fell through the top of a solid box below it this step, and stands
+        /// wholly over that box, comes to rest on its top; coming to rest on a new box is a collision.
+        /// </summary>
+        internal static void Land(Rigidbody body, float drop)
+        {
+            Collider own = body.GetComponent<Collider>();
+            if (!Live(own) || own.isTrigger)
+                return;
+            Vector3 min, max, low, high;
+            own.GetBounds(out min, out max);
+            Collider support = null;
+            float top = float.MinValue;
+            foreach (Collider c in LiveColliders())
+            {
+                if (c.isTrigger || c.attachedRigidbody == body)
+                    continue;
+                c.GetBounds(out low, out high);
+                if (min.y < high.y && min.y + drop >= high.y - 1e-4f && high.y > top && min.x >= low.x - 1e-4f && max.x <= high.x + 1e-4f && min.z >= low.z - 1e-4f && max.z <= high.z + 1e-4f)
+                {
+                    support = c;
+                    top = high.y;
+                }
+            }
+            if (support != null)
+            {
+                body.transform.position += Vector3.up * (top - min.y);
+                body.velocity.y = 0;
+                if (support != body.resting)
+                {
+                    Engine.Send(own.gameObject, "OnCollisionEnter", Hit(support));
+                    Engine.Send(support.gameObject, "OnCollisionEnter", Hit(own));
+                }
+            }
+            body.resting = support;
         }
 
         static Collision Hit(Collider other)
