@@ -101,16 +101,6 @@ namespace UnityEngine
             Engine.Broadcast("OnApplicationPause", paused);
         }
 
-        public static void ApplicationFocus(bool focused)
-        {
-            Engine.Broadcast("OnApplicationFocus", focused);
-        }
-
-        public static void ApplicationQuit()
-        {
-            Engine.Broadcast("OnApplicationQuit");
-        }
-
         /// <summary>
         /// Clears everything: objects, levels, time, input, PlayerPrefs and the errors.
         /// </summary>
