@@ -447,7 +447,9 @@ public static class Scene
 		}
 		laser.Ani1 = beams[0].AddComponent<Animation>();
 		laser.Ani2 = beams[1].AddComponent<Animation>();
-		ItemGravityZerberst gravity = Breakable(box, box, laser.MyAnimation);
+		// The part that drops when hit; the box's gap stays where it stood.
+		GameObject body = Make("Body", box.transform);
+		ItemGravityZerberst gravity = Breakable(box, body, laser.MyAnimation);
 		gravity.IsLaser = true;
 		gravity.LaserScript = laser;
 		gravity.MyAudioSource = laser.MyAudio;

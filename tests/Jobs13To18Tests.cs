@@ -171,8 +171,11 @@ public class Jobs13To18Tests
 	public void LaserSwingsWithTheKeyAndBackThenAFireBulletDropsItAndOpensTheGap()
 	{
 		PlayerRun run = Run();
-		GameObject box = Slot("LaserBox", 10);
+		Host.RunSeconds(0.3f);
+		GameObject box = Slot("LaserBox", 5, 1);
 		LaserCube laser = box.transform.FindChild("Laser").GetComponent<LaserCube>();
+		Transform body = box.transform.FindChild("Body");
+		Transform gap = box.transform.FindChild("GapTrigger");
 		Host.RunFrames(1);
 		Host.PressKey(KeyCode.A);
 		Host.RunSeconds(0.25f);
@@ -184,8 +187,15 @@ public class Jobs13To18Tests
 		Host.RunSeconds(0.5f);
 		Assert.Equal("50", Program.Text("Gems"));
 		Assert.False(laser.Ani1.gameObject.activeSelf);
-		Assert.True(box.transform.position.y < 0);
-		Assert.True(box.transform.FindChild("GapTrigger").gameObject.activeSelf);
+		Assert.True(gap.gameObject.activeSelf);
+		// Shot from afar: the body drops, the gap stays at the slot and catches the player running on.
+		Host.RunSeconds(1);
+		Assert.True(body.position.y < -1);
+		Assert.Equal(new Vector3(0, 0, 18.5f), gap.position);
+		Assert.True(run.GameIsRunning);
+		Host.RunSeconds(1.5f);
+		Assert.False(run.GameIsRunning);
+		Assert.InRange(run.transform.position.z, 17, 19);
 
 		Tile(1).GenAlternativeBoxes();
 		GameObject shown = System.Array.Find(Tile(1).MyCubes, c => c.name == "LaserBox(Clone)");
