@@ -6,7 +6,6 @@ public class BombTrigger : MonoBehaviour
 	
 	void OnTriggerEnter(Collider other)
 	{
-		// PlayerZerberst matches no branch below, but it still uses up the trigger.
 		if(other.CompareTag("PlayerZerberst") || other.CompareTag("Player") || other.CompareTag("Fire"))
 		{
 			if(!BombScript.dead)
@@ -18,6 +17,10 @@ public class BombTrigger : MonoBehaviour
 				if (other.CompareTag("Fire"))
 				{
 					other.GetComponent<BulletScript>().SelfDestruct();
+					BombScript.Zerberst();
+				}
+				if (other.CompareTag("PlayerZerberst"))
+				{
 					BombScript.Zerberst();
 				}
 

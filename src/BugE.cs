@@ -271,7 +271,6 @@ public class BugE : MonoBehaviour {
             MyAnimation["RotateOfDeath"].layer = 6;
             MyAnimation["EbugDie"].layer = 0;
             MyAnimation.Play("EbugDie");
-            MyAnimation.CrossFade("RotateOfDeath");
           
             CanSwitch = false;
             Started = false;
@@ -310,6 +309,7 @@ public class BugE : MonoBehaviour {
             MyAnimation.Stop();
             MyAnimation["EbugDie"].layer = 0;
             MyAnimation.Play("EbugDie");
+            MyAnimation.CrossFade("RotateOfDeath");
             StartCoroutine(DeleteAfterTime(3));
             gameObject.layer = 0;
 

@@ -100,11 +100,11 @@ public class BulletScript : MonoBehaviour
         }
         if (other.CompareTag("FlashTrap"))
         {
-            other.GetComponent<FlashTrap>().Zerberst();
-            if (GivePoints && other.GetComponent<FlashTrap>().Spawned)
+            if (GivePoints && other.GetComponent<FlashTrap>().Spawned && !other.GetComponent<FlashTrap>().died)
             {
                 GameObject.Find("Player").GetComponent<PlayerRun>().AddPlus50();
             }
+            other.GetComponent<FlashTrap>().Zerberst();
             SelfDestruct();
         }
         if (ZerberstItems && other.CompareTag("Item"))
@@ -177,8 +177,9 @@ public class BulletScript : MonoBehaviour
             }
            
             // Replaces the block with a BrokenCube at the same world position. The rocket's
-            // collider is removed so it triggers nothing further.
-            if(CanKillBoden)
+            // collider is removed so it triggers nothing further. Layer-8 blocks take the branch
+            // below.
+            if(CanKillBoden && other.gameObject.layer != 8)
             {
              
                 if (isRocket)
@@ -187,7 +188,8 @@ public class BulletScript : MonoBehaviour
                     Destroy(collider);
                 }
                
-                other.GetComponent<CubeScript>().CheckForGravity();
+                if (BlockScript != null)
+                    BlockScript.CheckForGravity();
                 GameObject BrokenBoden = Instantiate(BrokenCube) as GameObject;
                 if (LetItemInBrokenCube)
                 {
@@ -198,7 +200,8 @@ public class BulletScript : MonoBehaviour
 
                 }
                 BrokenBoden.transform.position = other.transform.position;
-               other.GetComponent<CubeScript>().DestroyMe();
+               if (BlockScript != null)
+                   BlockScript.DestroyMe();
                Destroy(other.gameObject);
             }
             // Gap triggers go under the block's parent so they move with the floor. Layer-8 blocks

@@ -108,7 +108,7 @@ public class Copter : MonoBehaviour
             VolumeTween.duration = 1f;
             VolumeTween.ResetToBeginning();
             VolumeTween.PlayReverse();
-            AudioSource.PlayClipAtPoint(DieSound, newpos);
+            AudioSource.PlayClipAtPoint(DieSound, Me.position);
             yield return new WaitForSeconds(MyAnimations["Die"].length);
             PlayerScript.CopterAlive = false;
             Destroy(gameObject);

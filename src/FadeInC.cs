@@ -11,7 +11,11 @@ public class FadeInC : MonoBehaviour
     public float fadeDir = -1f;
     void OnGUI()
     {
-        alpha += fadeDir * fadeSpeed * Time.deltaTime;
+        // OnGUI runs for several events a frame; the fade steps once, on the repaint.
+        if (Event.current.type == EventType.Repaint)
+        {
+            alpha += fadeDir * fadeSpeed * Time.deltaTime;
+        }
         alpha = Mathf.Clamp01(alpha);
         ColorNew.a = alpha;
         GUI.color = ColorNew;

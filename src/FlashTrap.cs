@@ -51,7 +51,7 @@ public class FlashTrap : MonoBehaviour
 
 	public bool Spawned;
 
-	private bool died;
+	public bool died;
 	private void Start()
 	{
 		PlayerScript = GameObject.Find("Player").GetComponent<PlayerRun>();
@@ -85,11 +85,12 @@ public class FlashTrap : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Does nothing until Spawn has run, so a trap hit before it appears gives no points.
+	/// Does nothing until Spawn has run, or once the trap has died, so a trap hit before it appears
+	/// or while it falls gives no points.
 	/// </summary>
 	public void Zerberst()
 	{
-		if (Spawned)
+		if (Spawned && !died)
 		{
 			PlayerScript.AufFlashen();
 			PlayerScript.AddPlus5();

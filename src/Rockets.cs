@@ -87,7 +87,7 @@ public class Rockets : MonoBehaviour {
 			
 		} else {
 			// During launch the rocket moves along -StartLookAt.up at 10 units per second.
-			MyTrans.Translate (-StartLookAt.up * Time.deltaTime * 10);
+			MyTrans.Translate (-StartLookAt.up * Time.deltaTime * 10, Space.World);
 		}
 	}
 }

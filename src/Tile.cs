@@ -474,13 +474,13 @@ public class Tile : MonoBehaviour
 		
 
 			// Maps the slot centre to an index one higher. For example, z 3.5 gives 4, and 11.5
-			// gives 12. The index taken is HardCoder - 1, which is the item's own slot.
+			// gives 12. HardCoder - 1 is the item's own slot; an item whose cube is gone is
+			// destroyed.
 			int HardCoder = (int)(GenPos2.z - .5f + 1);
-			// The parent is set through MyCubes[HardCoder] before the null check. This line is
-			// reached even for a destroyed cube.
-			NewItem.transform.parent = MyCubes [HardCoder].transform;
-			if (MyCubes [HardCoder] == null) {
+			if (MyCubes [HardCoder - 1] == null) {
 				Destroy (NewItem);
+			} else {
+				NewItem.transform.parent = MyCubes [HardCoder - 1].transform;
 			}
 			TakenSlotsInt.Add (HardCoder - 1);
 			// Reparents to the tile, so the local position below is relative to the segment.

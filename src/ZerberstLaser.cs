@@ -133,8 +133,8 @@ collision.gameObject.GetComponent<ItemPopUp>().Fail(true);
         //Kugel
        if(other.CompareTag("Kugel") && isZerberster)
        {
-           // If PlayerScript is unassigned, the points go to a scene object found by the name
-           // "Player".
+           // If PlayerScript is unassigned, the points and the flash go to a scene object found by
+           // the name "Player".
            if(GivePoints)
            {
                if(PlayerScript != null)
@@ -150,7 +150,14 @@ collision.gameObject.GetComponent<ItemPopUp>().Fail(true);
            if(!isFlash)
            {
                //flash weg
-               PlayerScript.AufFlashen();
+               if(PlayerScript != null)
+               {
+                   PlayerScript.AufFlashen();
+               }
+               else
+               {
+                   GameObject.Find("Player").GetComponent<PlayerRun>().AufFlashen();
+               }
            }
 
            IndianaJonesKugelScript kugel1 = other.GetComponent<IndianaJonesKugelScript>();

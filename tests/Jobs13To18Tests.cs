@@ -63,6 +63,14 @@ public class Jobs13To18Tests
 		Host.RunSeconds(0.5f);
 		Assert.Equal("25", Program.Text("Gems"));
 		Assert.True(run.GameIsRunning);
+
+		// The tank's trigger bursts a bomb in its way.
+		run.Verwandeln(ItemPopUp.ItemTypes.TankSuit);
+		Bomb bomb = TestScene.Ahead("Bomb", 0, 0.5f, 4).GetComponent<Bomb>();
+		Host.RunSeconds(1);
+		Assert.True(bomb.dead);
+		Assert.Equal("50", Program.Text("Gems"));
+		Assert.True(run.GameIsRunning);
 		Assert.Empty(Host.Errors);
 	}
 

@@ -401,6 +401,16 @@ public class Jobs19To24Tests
 		Assert.False(broken.FindChild("mob_hit").gameObject.activeSelf);
 		Assert.Null(top.transform.parent);
 		Assert.True(top.transform.position.y < 2);
+
+		// A shot that may break floors leaves one broken cube for a block.
+		broken.name = "Taken";
+		GameObject second = TestScene.Place("Cube", tile, 0, 1, 8.5f);
+		GameObject shot = (GameObject)Object.Instantiate(Scene.Prefabs["FireBullet"], second.transform.position, Quaternion.Euler(-90, 0, 0));
+		shot.GetComponent<BulletScript>().CanKillBoden = true;
+		Host.RunFrames(2);
+		Assert.True(second == null);
+		Take<Transform>("broken_cube(Clone)");
+		Assert.Null(GameObject.Find("broken_cube(Clone)"));
 		Assert.Empty(Host.Errors);
 	}
 

@@ -115,6 +115,22 @@ public class Jobs1To12Tests
 				Assert.Contains(Array.IndexOf(added[k].MyCubes, laser), added[k].TakenSlotsInt);
 			}
 		}
+
+		// An item goes only beside a cube that is there: not by the removed cube 5 (the next slot
+		// unassigned), but by cube 4.
+		Tile last = added[8];
+		UnityEngine.Object.Destroy(last.MyCubes[5]);
+		last.MyCubes[6] = null;
+		Host.RunFrames(1);
+		int before = last.transform.childCount;
+		last.TakenSlots.AddRange(Enumerable.Range(0, 12).SelectMany(i => new[] { Vector3.right, Vector3.left, Vector3.up, Vector3.down }.Select(p => p + new Vector3(0, 0, i + 0.5f))));
+		last.TakenSlots.RemoveAll(p => p == new Vector3(1, 0, 5.5f));
+		last.GenItem();
+		last.TakenSlots.RemoveAll(p => p == new Vector3(1, 0, 4.5f));
+		last.GenItem();
+		Host.RunFrames(1);
+		Assert.Equal(before + 1, last.transform.childCount);
+		Assert.Empty(Host.Errors);
 	}
 
 	[Fact]

@@ -369,7 +369,11 @@ namespace UnityEngine
                 if (animation.enabled && animation.gameObject.activeInHierarchy)
                     animation.Advance(Time.deltaTime);
             Phase("LateUpdate");
-            Phase("OnGUI");
+            foreach (EventType type in new[] { EventType.Layout, EventType.Repaint })
+            {
+                Event.current = new Event { type = type };
+                Phase("OnGUI");
+            }
             ResumeCoroutines(true);
             double now = Time.now;
             foreach (KeyValuePair<Object, double> destroy in destroys.Where(d => d.Value <= now + 1e-6).ToList())

@@ -116,6 +116,17 @@ namespace UnityEngine
         public static int height = 600;
     }
 
+    public enum EventType { Layout, Repaint }
+
+    /// <summary>
+    /// The GUI event OnGUI is called for: each frame a layout, then a repaint.
+    /// </summary>
+    public class Event
+    {
+        public static Event current;
+        public EventType type;
+    }
+
     public static class GUI
     {
         public static Color color = Color.white;

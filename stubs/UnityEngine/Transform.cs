@@ -6,6 +6,8 @@ using System.Linq;
 
 namespace UnityEngine
 {
+    public enum Space { World, Self }
+
     public class Transform : Component
     {
         public Vector3 localPosition = Vector3.zero;
@@ -112,6 +114,11 @@ namespace UnityEngine
         public void Translate(Vector3 translation)
         {
             position += TransformDirection(translation);
+        }
+
+        public void Translate(Vector3 translation, Space relativeTo)
+        {
+            position += relativeTo == Space.World ? translation : TransformDirection(translation);
         }
 
         /// <summary>
