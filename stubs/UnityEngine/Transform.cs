@@ -109,14 +109,9 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Moves in the transform's own space.
+        /// Moves in the transform's own space, or in world space when asked.
         /// </summary>
-        public void Translate(Vector3 translation)
-        {
-            position += TransformDirection(translation);
-        }
-
-        public void Translate(Vector3 translation, Space relativeTo)
+        public void Translate(Vector3 translation, Space relativeTo = Space.Self)
         {
             position += relativeTo == Space.World ? translation : TransformDirection(translation);
         }
