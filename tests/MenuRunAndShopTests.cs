@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class Jobs1To12Tests
+public class MenuRunAndShopTests
 {
 	static void Die()
 	{

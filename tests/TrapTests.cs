@@ -2,11 +2,11 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 13-18: bomb, copter, flash trap, laser cube, trap box and press cube, each placed on the
+/// Bomb, copter, flash trap, laser cube, trap box and press cube, each placed on the
 /// track as Tile places it (or spawned by the PlayerRun/Tile call), in the example's MainGame.
 /// Clip events are sent as the clip would send them.
 /// </summary>
-public class Jobs13To18Tests
+public class TrapTests
 {
 	static PlayerRun Run()
 	{

@@ -4,8 +4,8 @@ using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
 
-// Jobs 19-24: rocket cubes, parasite, E-bug, rolling ball, enemy rocket, and the track's triggers.
-public class Jobs19To24Tests
+// Rocket cubes, parasite, E-bug, rolling ball, enemy rocket, and the track's triggers.
+public class EnemyAndTriggerTests
 {
 	static PlayerRun Run { get { return TestScene.Player; } }
 

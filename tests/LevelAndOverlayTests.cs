@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
 
-public class Jobs25To27Tests
+public class LevelAndOverlayTests
 {
 	static bool Running(GameObject player)
 	{

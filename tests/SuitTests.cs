@@ -3,9 +3,9 @@ using Xunit;
 using Object = UnityEngine.Object;
 
 /// <summary>
-/// Jobs 6–8: the sandwich, the suits and their abilities, the in-game shop panel.
+/// The sandwich, the suits and their abilities, the in-game shop panel.
 /// </summary>
-public class Jobs6To8Tests
+public class SuitTests
 {
 	static PlayerRun Player
 	{
