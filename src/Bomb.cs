@@ -62,8 +62,7 @@ public class Bomb : MonoBehaviour
 
             // A random sign picks the side. ForceMode.Force acts for only one step, so the side
             // push is weaker than the two impulses below.
-            float rand = Random.Range(-1.0f,1.0f);
-            if(rand < 0)
+            if(Random.Range(-1.0f,1.0f) < 0)
             {
                 transform.Rotate(Vector3.up*45.0f);
 				MyRig.AddForce(Vector3.right*sideforce,ForceMode.Force);

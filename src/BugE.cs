@@ -290,8 +290,7 @@ public class BugE : MonoBehaviour {
             RotateOverTime = true;
             // A random sign picks one of two mirrored exits: a 45 degree turn plus a sideways push
             // of 255 in the matching sign.
-            float UpDown = Random.Range(-1f, 1f);
-            if (UpDown < 0f)
+            if (Random.Range(-1f, 1f) < 0f)
             {
                 transform.Rotate(Vector3.up * 45);
                 MyRig.AddForce(Vector3.right * sideforce, ForceMode.Force);

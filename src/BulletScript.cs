@@ -89,11 +89,10 @@ public class BulletScript : MonoBehaviour
         }
         if (!VerschonCopter && other.CompareTag("Copter"))
         {
-            Copter copterscript = other.GetComponent<Copter>();
             // Runs on the copter's own component, so it continues after this bullet is gone. One
             // hit kills the copter whatever its Lifes, and once it is dead further hits do
             // nothing.
-            copterscript.StartCoroutine("DestroyAfterHits");
+            other.GetComponent<Copter>().StartCoroutine("DestroyAfterHits");
          
         
             SelfDestruct();

@@ -7,15 +7,15 @@ public class FlashPlayerZerberst : MonoBehaviour {
     {
         if (other.CompareTag("PlayerZerberst"))
         {
-            ZerberstLaser Para = other.GetComponent<ZerberstLaser>();
-            if (Para.GivePoints == true)
+            ZerberstLaser Laser = other.GetComponent<ZerberstLaser>();
+            if (Laser.GivePoints == true)
             {
                 GameObject.Find("Player").GetComponent<PlayerRun>().AddPlus50();
             }
             if (other.name.Contains("Rocket"))
             {
                 FlashScript.PlayParticleEffect = false;
-                Para.SelfDestruct();
+                Laser.SelfDestruct();
             }
 
             FlashScript.Zerberst();

@@ -112,16 +112,15 @@ public class FlashTrap : MonoBehaviour
 			MyRig.mass = 2f;
 			// The random sign picks a side: turn 80 degrees and push right, or turn the other way
 			// and push left, then the same upward and forward impulse.
-			float num = UnityEngine.Random.Range(-1f, 1f);
-			if (num < 0f)
+			if (UnityEngine.Random.Range(-1f, 1f) < 0f)
 			{
 				base.transform.Rotate(Vector3.up * 80f);
-				MyRig.AddForce(Vector3.right * (float)sideforce, ForceMode.Force);
+				MyRig.AddForce(Vector3.right * sideforce, ForceMode.Force);
 			}
 			else
 			{
 				base.transform.Rotate(Vector3.up * -80f);
-				MyRig.AddForce(Vector3.right * (float)(-sideforce), ForceMode.Force);
+				MyRig.AddForce(Vector3.right * -sideforce, ForceMode.Force);
 			}
 			MyRig.AddForce(Vector3.up * 25f, ForceMode.Impulse);
 			MyRig.AddForce(Vector3.forward * 25f, ForceMode.Impulse);

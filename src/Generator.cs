@@ -88,10 +88,10 @@ public class Generator : MonoBehaviour
 	public void SpawnAbschnitte()
 	{
 		FillUpSpawned = false;
-		GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(BaseLine, LastPoint.position, LastPoint.rotation);
-		gameObject.transform.parent = MainTile;
-		Tile component = gameObject.GetComponent<Tile>();
-		LastPoint = component.SpawnPoint;
+		GameObject NewTile = (GameObject)UnityEngine.Object.Instantiate(BaseLine, LastPoint.position, LastPoint.rotation);
+		NewTile.transform.parent = MainTile;
+		Tile TileScript = NewTile.GetComponent<Tile>();
+		LastPoint = TileScript.SpawnPoint;
 		if (SpawnedTiles > 0)
 		{
 			sanwchichcount++;
@@ -101,7 +101,7 @@ public class Generator : MonoBehaviour
 			{
 				if (!PlayerScript.isVerwandelt && !PlayerScript.isBig)
 				{
-					component.SpawnSandwhich = true;
+					TileScript.SpawnSandwhich = true;
 				}
 				sanwchichcount = 0;
 			}
@@ -111,7 +111,7 @@ public class Generator : MonoBehaviour
 			{
 				if (!PlayerScript.isBig)
 				{
-					component.GenSuit = true;
+					TileScript.GenSuit = true;
 				}
 				everysuit = 0;
 			}
@@ -122,26 +122,26 @@ public class Generator : MonoBehaviour
 				if (FillUpCount == 4)
 				{
 					FillUpSpawned = true;
-					component.SpawnFillUp = true;
+					TileScript.SpawnFillUp = true;
 					if (PlayerScript.CurrentAnzugType == ItemPopUp.ItemTypes.FireSuit)
 					{
-						component.FillUpType = ItemPopUp.ItemTypes.FillUp_Red;
+						TileScript.FillUpType = ItemPopUp.ItemTypes.FillUp_Red;
 					}
 					if (PlayerScript.CurrentAnzugType == ItemPopUp.ItemTypes.AirSuit)
 					{
-						component.FillUpType = ItemPopUp.ItemTypes.FillUp_Blue;
+						TileScript.FillUpType = ItemPopUp.ItemTypes.FillUp_Blue;
 					}
 					if (PlayerScript.CurrentAnzugType == ItemPopUp.ItemTypes.BlackMesa)
 					{
-						component.FillUpType = ItemPopUp.ItemTypes.FillUp_Yellow;
+						TileScript.FillUpType = ItemPopUp.ItemTypes.FillUp_Yellow;
 					}
 					if (PlayerScript.CurrentAnzugType == ItemPopUp.ItemTypes.Rocket)
 					{
-						component.FillUpType = ItemPopUp.ItemTypes.FillUp_Gold;
+						TileScript.FillUpType = ItemPopUp.ItemTypes.FillUp_Gold;
 					}
 					if (PlayerScript.CurrentAnzugType == ItemPopUp.ItemTypes.TimeSuit)
 					{
-						component.FillUpType = ItemPopUp.ItemTypes.FillUp_Violett;
+						TileScript.FillUpType = ItemPopUp.ItemTypes.FillUp_Violett;
 					}
 					FillUpCount = 0;
 				}
@@ -150,7 +150,7 @@ public class Generator : MonoBehaviour
 			// Events are flagged every third section.
 			if (GenerateEvents == 3)
 			{
-				component.GenerateEvents = true;
+				TileScript.GenerateEvents = true;
 				GenerateEvents = 0;
 			}
 
@@ -159,27 +159,24 @@ public class Generator : MonoBehaviour
 			// Item rolls are skipped on refill sections: green 1 in 2, blue 1 in 6, red 1 in 8.
 			if (!FillUpSpawned)
 			{
-				int num = UnityEngine.Random.Range(0, 2);
-				if (num == 0)
+				if (UnityEngine.Random.Range(0, 2) == 0)
 				{
-					component.SpawnGreenItem = true;
+					TileScript.SpawnGreenItem = true;
 				}
-				int num2 = UnityEngine.Random.Range(0, 6);
-				if (num2 == 0)
+				if (UnityEngine.Random.Range(0, 6) == 0)
 				{
-					component.SpawnBlueItem = true;
+					TileScript.SpawnBlueItem = true;
 				}
-				int num3 = UnityEngine.Random.Range(0, 8);
-				if (num3 == 0)
+				if (UnityEngine.Random.Range(0, 8) == 0)
 				{
-					component.SpawnRedItem = true;
+					TileScript.SpawnRedItem = true;
 				}
 			}
 		}
-		component.EventRaraty = EventRaraty;
-		component.ItemsToSpawn = ItemAmount;
-		component.Amount = Amount;
-		component.Raraty = TopRaraty;
+		TileScript.EventRaraty = EventRaraty;
+		TileScript.ItemsToSpawn = ItemAmount;
+		TileScript.Amount = Amount;
+		TileScript.Raraty = TopRaraty;
 		SpawnedTiles++;
 	}
 }

@@ -182,20 +182,19 @@ public class IndianaJonesKugelScript : MonoBehaviour
 		{
 			if (PlayHitEffect)
 			{
-				GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(HitMob, HitMobSpawnPos.position, Quaternion.identity);
-				gameObject.transform.parent = base.transform;
+				GameObject HitMobClone = (GameObject)UnityEngine.Object.Instantiate(HitMob, HitMobSpawnPos.position, Quaternion.identity);
+				HitMobClone.transform.parent = base.transform;
 			}
 			MyRig.mass = 1.5f;
-			float num = UnityEngine.Random.Range(-1f, 1f);
-			if (num < 0f)
+			if (UnityEngine.Random.Range(-1f, 1f) < 0f)
 			{
 				base.transform.Rotate(Vector3.up * 45f);
-				MyRig.AddForce(Vector3.right * (float)sideforce, ForceMode.Force);
+				MyRig.AddForce(Vector3.right * sideforce, ForceMode.Force);
 			}
 			else
 			{
 				base.transform.Rotate(Vector3.up * -45f);
-				MyRig.AddForce(Vector3.right * (float)(-sideforce), ForceMode.Force);
+				MyRig.AddForce(Vector3.right * -sideforce, ForceMode.Force);
 			}
 			MyRig.AddForce(Vector3.up * 10f, ForceMode.Impulse);
 			MyRig.AddForce(Vector3.forward * 30f, ForceMode.Impulse);
@@ -233,12 +232,12 @@ public class IndianaJonesKugelScript : MonoBehaviour
 		}
 		if (collision.transform.CompareTag("Player"))
 		{
-			PlayerRun component = collision.gameObject.GetComponent<PlayerRun>();
-			component.KickBack = true;
+			PlayerRun HitPlayer = collision.gameObject.GetComponent<PlayerRun>();
+			HitPlayer.KickBack = true;
 			// The player is always knocked back, but dies only when not in the tank.
-			if (!component.isTank)
+			if (!HitPlayer.isTank)
 			{
-				component.Verreckt();
+				HitPlayer.Verreckt();
 			}
 		}
 	}

@@ -42,8 +42,8 @@ public class ItemGravityZerberst : MonoBehaviour
 			}
 			if (PlayParticleEffect)
 			{
-				GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(HitMob, HitMobSpawnPos.position, Quaternion.identity);
-				gameObject.transform.parent = base.transform;
+				GameObject HitMobClone = (GameObject)UnityEngine.Object.Instantiate(HitMob, HitMobSpawnPos.position, Quaternion.identity);
+				HitMobClone.transform.parent = base.transform;
 			}
 			MyAudioSource.mute = true;
 			// The falling part may only move down, with no turning.
@@ -51,8 +51,8 @@ public class ItemGravityZerberst : MonoBehaviour
 			MainObj.rigidbody.constraints = (RigidbodyConstraints.FreezePositionX | RigidbodyConstraints.FreezePositionZ | RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezeRotationY | RigidbodyConstraints.FreezeRotationZ);
 			MyAnis.Play(DieAni);
 			LaserScript.StopLaser();
-			PlayerRun component = GameObject.Find("Player").GetComponent<PlayerRun>();
-			component.AufFlashen();
+			PlayerRun PlayerScript = GameObject.Find("Player").GetComponent<PlayerRun>();
+			PlayerScript.AufFlashen();
 			MainObj.transform.parent = null;
 			if (other.CompareTag("Fire"))
 			{
@@ -63,14 +63,14 @@ public class ItemGravityZerberst : MonoBehaviour
 				// Laser kills give 50 points for either kind of shot.
 				if (other.GetComponent<ZerberstLaser>().GivePoints)
 				{
-					component.AddPlus50();
+					PlayerScript.AddPlus50();
 				}
 				other.GetComponent<ZerberstLaser>().SubmitVerreckt();
 			}
-			BulletScript component2 = other.GetComponent<BulletScript>();
-			if (component2 != null && component2.GivePoints)
+			BulletScript Bullet = other.GetComponent<BulletScript>();
+			if (Bullet != null && Bullet.GivePoints)
 			{
-				component.AddPlus50();
+				PlayerScript.AddPlus50();
 			}
 			GapTrigger.SetActive(value: true);
 			// Removing this component ends any further hits; the now active gap trigger lets the
@@ -88,34 +88,34 @@ public class ItemGravityZerberst : MonoBehaviour
 			}
 			if (PlayParticleEffect)
 			{
-				GameObject gameObject2 = (GameObject)UnityEngine.Object.Instantiate(HitMob, HitMobSpawnPos.position, Quaternion.identity);
-				gameObject2.transform.parent = base.transform;
+				GameObject HitMobClone = (GameObject)UnityEngine.Object.Instantiate(HitMob, HitMobSpawnPos.position, Quaternion.identity);
+				HitMobClone.transform.parent = base.transform;
 			}
 			MainObj.transform.parent = null;
 			MainObj.AddComponent<Rigidbody>();
 			MainObj.rigidbody.constraints = (RigidbodyConstraints.FreezePositionX | RigidbodyConstraints.FreezePositionZ | RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezeRotationY | RigidbodyConstraints.FreezeRotationZ);
 			MyAnis[DieAni].speed = 3f;
 			MyAnis.Play(DieAni);
-			PlayerRun component3 = GameObject.Find("Player").GetComponent<PlayerRun>();
-			component3.AufFlashen();
+			PlayerRun PlayerScript = GameObject.Find("Player").GetComponent<PlayerRun>();
+			PlayerScript.AufFlashen();
 			if (other.CompareTag("Fire"))
 			{
 				other.GetComponent<BulletScript>().SelfDestruct();
 			}
-			ZerberstLaser component4 = other.GetComponent<ZerberstLaser>();
-			if (component4 != null)
+			ZerberstLaser Laser = other.GetComponent<ZerberstLaser>();
+			if (Laser != null)
 			{
-				if (component4.GivePoints)
+				if (Laser.GivePoints)
 				{
 					// A rocket hit on a bob gives 25 points, but a bullet gives 50.
-					component3.AddPlus25();
+					PlayerScript.AddPlus25();
 				}
-				component4.SubmitVerreckt();
+				Laser.SubmitVerreckt();
 			}
-			BulletScript component5 = other.GetComponent<BulletScript>();
-			if (component5 != null && component5.GivePoints)
+			BulletScript Bullet = other.GetComponent<BulletScript>();
+			if (Bullet != null && Bullet.GivePoints)
 			{
-				component3.AddPlus50();
+				PlayerScript.AddPlus50();
 			}
 			GapTrigger.SetActive(value: true);
 			UnityEngine.Object.Destroy(this);

@@ -245,7 +245,7 @@ public class ItemPopUp : MonoBehaviour {
 	public IEnumerator WaitForParasiteSpawn()
 	{
 		yield return new WaitForSeconds (MyAnimationModel["Spawn"].length);
-		var ParasiteInstance = (GameObject)Instantiate(Parasite, Model.transform.position, Model.transform.rotation);
+		Instantiate(Parasite, Model.transform.position, Model.transform.rotation);
 		Fail(false);
 	}
 

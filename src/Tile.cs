@@ -244,21 +244,21 @@ public class Tile : MonoBehaviour
 				RCube.transform.parent = transform;
 				RCube.transform.localPosition = MyCubes [i].transform.localPosition;
 				RCube.GetComponent<CubeScript> ().MainObject = transform;
-				RocketCube r = RCube.GetComponent<CubeScript> ().RocketScript;
+				RocketCube RocketScript = RCube.GetComponent<CubeScript> ().RocketScript;
 
 
 				if (RocketCubeCount == 0) {
-					r.OpenDelayFloat = 0;
-					r.IsFirst = true;
+					RocketScript.OpenDelayFloat = 0;
+					RocketScript.IsFirst = true;
 				}
 
 				if(RocketCubeCount == 1)
 				{
-					r.OpenDelayFloat = 1;
+					RocketScript.OpenDelayFloat = 1;
 				}
 				if(RocketCubeCount == 2)
 				{
-					r.OpenDelayFloat = 2;
+					RocketScript.OpenDelayFloat = 2;
 				}
 
 				RocketCubeCount++;
@@ -474,15 +474,15 @@ public class Tile : MonoBehaviour
 		
 
 			// Maps the slot centre to an index one higher. For example, z 3.5 gives 4, and 11.5
-			// gives 12. HardCoder - 1 is the item's own slot; an item whose cube is gone is
+			// gives 12. SlotNumber - 1 is the item's own slot; an item whose cube is gone is
 			// destroyed.
-			int HardCoder = (int)(GenPos2.z - .5f + 1);
-			if (MyCubes [HardCoder - 1] == null) {
+			int SlotNumber = (int)(GenPos2.z - .5f + 1);
+			if (MyCubes [SlotNumber - 1] == null) {
 				Destroy (NewItem);
 			} else {
-				NewItem.transform.parent = MyCubes [HardCoder - 1].transform;
+				NewItem.transform.parent = MyCubes [SlotNumber - 1].transform;
 			}
-			TakenSlotsInt.Add (HardCoder - 1);
+			TakenSlotsInt.Add (SlotNumber - 1);
 			// Reparents to the tile, so the local position below is relative to the segment.
 			NewItem.transform.parent = MyTransform;
 
@@ -529,8 +529,8 @@ public class Tile : MonoBehaviour
 		}
 	
 		// Slot index 0 to 12, with z = index + 0.5. For example, 4 gives 4.5.
-		int HardCoder = UnityEngine.Random.Range(0,13);
-		GenPos.z = .5f + (HardCoder);
+		int Slot = UnityEngine.Random.Range(0,13);
+		GenPos.z = .5f + Slot;
 
 		// Positions hold only whole values plus 0.5, so exact comparison is reliable.
 		if(!TakenSlots.Contains(GenPos)) //Needed
@@ -554,11 +554,10 @@ public class Tile : MonoBehaviour
 
 			newCube.transform.localPosition = GenPos;
 			TakenSlots.Add(GenPos);
-			TakenSlotsInt.Add (HardCoder);
+			TakenSlotsInt.Add (Slot);
 			// About 1 in Raraty. The default of 100 gives a 1 in 100 chance of stacking a second
 			// cube one unit further out on the same side.
-			int theraraty = UnityEngine.Random.Range(0,Raraty);
-			if(theraraty == 1)
+			if(UnityEngine.Random.Range(0,Raraty) == 1)
 			{
 				TopGenPos = GenPos;
 				if (TopGenPos.x == 1) {
