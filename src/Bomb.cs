@@ -12,7 +12,7 @@ public class Bomb : MonoBehaviour
     public ParticleSystem[] MyParticles;
     private bool started;
     public bool dead;  //damage ignorieren
-    private bool DoDemage;  //wird nur kurz fuer die explosion gebraucht
+    private bool DoDamage;  //wird nur kurz fuer die explosion gebraucht
 	
 	void Start()
 	{
@@ -80,8 +80,8 @@ public class Bomb : MonoBehaviour
 	
 	void OnTriggerStay(Collider other)
 	{
-        // Damage is dealt only in the 0.2 s window opened by Exlpode.
-        if (DoDemage && !dead)
+        // Damage is dealt only in the 0.2 s window opened by Explode.
+        if (DoDamage && !dead)
         {
             if (other.CompareTag("Player"))
             {
@@ -110,14 +110,14 @@ public class Bomb : MonoBehaviour
     private IEnumerator reset()
     {
         yield return new WaitForSeconds(0.2f);
-        DoDemage = false;
+        DoDamage = false;
         // Also marks the bomb dead, so it can no longer be shot after exploding.
         dead = true;
     }
 
-    public void Exlpode()
+    public void Explode()
     {
-        DoDemage = true;
+        DoDamage = true;
         Shadow.SetActive(false);
         Explosion.Play();
         PlayerScript.AufFlashenUndShake(true);

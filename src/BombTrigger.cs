@@ -12,7 +12,7 @@ public class BombTrigger : MonoBehaviour
 			{
 				if(other.CompareTag("Player"))
 				{
-					BombScript.Exlpode();
+					BombScript.Explode();
 				}
 				if (other.CompareTag("Fire"))
 				{

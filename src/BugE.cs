@@ -29,7 +29,7 @@ public class BugE : MonoBehaviour {
     public PlayerRun PlayerScript;
     public Transform HitMobSpawnPos;
     public GameObject HitMob;
-    bool Aufgelappt;
+    bool Aufgeklappt;
     public bool CanWalk;
     public bool Aufgekommen;
     public int SwitchNumber = 0;
@@ -88,14 +88,14 @@ public class BugE : MonoBehaviour {
     public AudioSource Source;
     public AudioClip MobHit;
     /// <summary>
-    /// Landing sequence, run once per bug because Aufgelappt guards it. Dir is read before the
+    /// Landing sequence, run once per bug because Aufgeklappt guards it. Dir is read before the
     /// rotation is reset, so the bug keeps walking along the heading it had on touchdown. Rotate 0,
     /// or landing on a layer-8 block, allows switching at once. Rotate 1 or 2 first walks a lane
     /// left or right and allows switching after that clip.
     /// </summary>
     public IEnumerator Aufklapp()
     {
-        if (!Aufgelappt)
+        if (!Aufgeklappt)
         {
         
             // Cancels the 10-second removal. A landed bug stays until a death path removes it.
@@ -116,7 +116,7 @@ public class BugE : MonoBehaviour {
             Started = true;
             CanWalk = true;
             Zerbersttrigger.SetActive(false);
-            Aufgelappt = true;
+            Aufgeklappt = true;
             if (!IsOben)
             {
                 if (Rotate == 1)
@@ -167,14 +167,14 @@ public class BugE : MonoBehaviour {
     }
    
 
-    IEnumerator WaitFOrSwitch()
+    IEnumerator WaitForSwitch()
     {
         yield return new WaitForSeconds(1);
         CanSwitch = true;
     }
     /// <summary>
     /// Lane switch. CanSwitch and the trigger's CanInteract stay off until the clip ends and Reset
-    /// runs. WaitFOrSwitch allows switching again one second later. The clips run on layer 2, which
+    /// runs. WaitForSwitch allows switching again one second later. The clips run on layer 2, which
     /// overrides the walk on layer 1. The HalfDown clips also clear IsOben.
     /// </summary>
     public IEnumerator Switch()
@@ -196,7 +196,7 @@ public class BugE : MonoBehaviour {
                     Reset();
 
 
-                    StartCoroutine(WaitFOrSwitch());
+                    StartCoroutine(WaitForSwitch());
 
                 }
                 else
@@ -208,7 +208,7 @@ public class BugE : MonoBehaviour {
                     Started = true;
                     IsOben = false;
                     Reset();
-                    StartCoroutine(WaitFOrSwitch());
+                    StartCoroutine(WaitForSwitch());
                 }
             }
             else
@@ -222,7 +222,7 @@ public class BugE : MonoBehaviour {
                     Started = true;
                     Reset();
 
-                    StartCoroutine(WaitFOrSwitch());
+                    StartCoroutine(WaitForSwitch());
                 }
                 else
                 {
@@ -234,7 +234,7 @@ public class BugE : MonoBehaviour {
                     IsOben = false;
                     Reset();
 
-                    StartCoroutine(WaitFOrSwitch());
+                    StartCoroutine(WaitForSwitch());
                 }
             }
            

@@ -341,7 +341,7 @@ public class EndScreenServer : MonoBehaviour {
     public void ShowShop()
     {
         PLayerScript.SaveStats();
-        PLayerScript.RefreshDiamatnetlTotal();
+        PLayerScript.RefreshDiamantenTotal();
         StartCoroutine("StartCycle");
         ShopRefreshCycle();
 
@@ -446,7 +446,7 @@ public class EndScreenServer : MonoBehaviour {
 
         RefreshGems();
 
-        PLayerScript.RefreshDiamatnetlTotal();
+        PLayerScript.RefreshDiamantenTotal();
 
         TressorLabel_ScaleTween.from = new Vector3(1, 1, 1);
         TressorLabel_ScaleTween.to = TressorLabelBig_Vector3;

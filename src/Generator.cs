@@ -32,7 +32,7 @@ public class Generator : MonoBehaviour
 
 	private int everyseconds;
 
-	private int everyfourth;
+	private int every15;
 
 	private int turrethaufigkeit;
 
@@ -44,7 +44,7 @@ public class Generator : MonoBehaviour
 
 	private int everysuit;
 
-	private int sanwchichcount;
+	private int sandwichcount;
 
 	public bool Rain;
 
@@ -68,15 +68,15 @@ public class Generator : MonoBehaviour
 			Amount++;
 			everyseconds = 0;
 		}
-		if (everyfourth == 15 && TopRaraty >= 3)
+		if (every15 == 15 && TopRaraty >= 3)
 		{
 			TopRaraty -= 5;
 			TopRaraty = Mathf.Clamp(TopRaraty, 3, 100);
-			everyfourth = 0;
+			every15 = 0;
 		}
 		SpawnedJet++;
 		everyseconds++;
-		everyfourth++;
+		every15++;
 		every5++;
 		Count++;
 	}
@@ -94,16 +94,16 @@ public class Generator : MonoBehaviour
 		LastPoint = TileScript.SpawnPoint;
 		if (SpawnedTiles > 0)
 		{
-			sanwchichcount++;
+			sandwichcount++;
 			// A sandwich comes every 30 sections, and only if the player is neither transformed
 			// nor big; the counter resets either way.
-			if (sanwchichcount == 30)
+			if (sandwichcount == 30)
 			{
 				if (!PlayerScript.isVerwandelt && !PlayerScript.isBig)
 				{
 					TileScript.SpawnSandwhich = true;
 				}
-				sanwchichcount = 0;
+				sandwichcount = 0;
 			}
 			// everysuit is raised below, so the suit flag lands on every 50th section after a
 			// reset.

@@ -84,7 +84,7 @@ public class PlayerRun : MonoBehaviour {
 	/// </summary>
 	void Start()
 	{
-		RefreshDiamatnetlTotal();
+		RefreshDiamantenTotal();
 		GameObject ReplayObject = GameObject.FindGameObjectWithTag("Replay");
 		if(ReplayObject != null && ReplayObject.GetComponent<ReplayOrNot>().isReplay)
 		{
@@ -318,7 +318,7 @@ public class PlayerRun : MonoBehaviour {
 		}
 	}
 
-	public void RefreshDiamatnetlTotal()
+	public void RefreshDiamantenTotal()
 	{
 		TotalMoneyLabel.text = CryptoPlayerPrefs.GetInt("DiamantenAll").ToString();
 	}
