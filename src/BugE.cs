@@ -374,8 +374,8 @@ public class BugE : MonoBehaviour {
       
         transform.position = EbugModel.position;
         transform.rotation = EbugModel.rotation;
-        EbugModel.localPosition = new Vector3(0,0,0);
-        EbugModel.localEulerAngles = new Vector3(0, 0, 0);
+        EbugModel.localPosition = Vector3.zero;
+        EbugModel.localEulerAngles = Vector3.zero;
         MyAnimation["Reset"].layer = 1;
         MyAnimation.Play("Reset");
         MyTrigger.CanInteract = true;

@@ -448,7 +448,7 @@ public class EndScreenServer : MonoBehaviour {
 
         PLayerScript.RefreshDiamantenTotal();
 
-        TressorLabel_ScaleTween.from = new Vector3(1, 1, 1);
+        TressorLabel_ScaleTween.from = Vector3.one;
         TressorLabel_ScaleTween.to = TressorLabelBig_Vector3;
         TressorLabel_ScaleTween.duration = 0.5f;
         TressorLabel_ScaleTween.AddOnFinished(new EventDelegate.Callback(TressorLabel_ScaleTween.PlayReverse));

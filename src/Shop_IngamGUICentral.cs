@@ -258,7 +258,7 @@ public class Shop_IngamGUICentral : MonoBehaviour {
 						Transform Drohne = Instantiate (Minus1.transform) as Transform;
 						Drohne.parent = Minus1Parent;
 						Drohne.localPosition = Vector3.zero;
-						Drohne.localScale = new Vector3 (1,1,1);
+						Drohne.localScale = Vector3.one;
 						
 						AbziehColorTween.to = Color.red;
 						AbziehColorTween.ResetToBeginning ();
@@ -296,7 +296,7 @@ public class Shop_IngamGUICentral : MonoBehaviour {
 				Transform Drohne = Instantiate (Plus1.transform) as Transform;
 				Drohne.parent = Minus1Parent;
 				Drohne.localPosition = Vector3.zero;
-				Drohne.localScale = new Vector3 (1,1,1);
+				Drohne.localScale = Vector3.one;
 				
 				AbziehColorTween.to = GreenColor;
 				AbziehColorTween.ResetToBeginning ();

@@ -21,7 +21,7 @@ public class UnParentInstant : MonoBehaviour {
 		if(RotateToZero)
 		{
 			// Runs after MakeRotation and so overrides it.
-			Me.transform.rotation = Quaternion.Euler(0,0,0);
+			Me.transform.rotation = Quaternion.identity;
 		}
 		if (!DontParentToMainTile) {
 			Me.parent = GameObject.FindGameObjectWithTag ("MainTile").transform;
