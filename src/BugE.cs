@@ -478,7 +478,6 @@ public class BugE : MonoBehaviour {
                         }
                        
                         Distance = Vector3.Distance(ray.origin, hit.point);
-                        Distance = Vector3.Distance(ray.origin, hit.point);
                         if (Distance < 0.5f && savetime>1f)
                         {
                             // A layer-8 block sets IsOben. Aufklapp then allows switching at once

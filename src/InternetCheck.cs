@@ -1,7 +1,5 @@
 using System;
-using System.Diagnostics;
 using UnityEngine;
-using Debug = UnityEngine.Debug;
 [Serializable]
 public class InternetCheck : MonoBehaviour
 {
